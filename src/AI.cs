@@ -866,7 +866,7 @@ public class AI : MonoBehaviour
 
         fire = true;
 
-        if (controller._typeEnemy == EnemyController.TypeEnemy.Usual)
+        if (controller._typeEnemy == UIEnemy.Type.Enemy)
             animator.Fire();
         else
             animator.FireBigEnemy();

@@ -104,7 +104,7 @@ public class PanelSelectInstall : MonoBehaviour
     {
         this.id = id;
         GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("UI/ImgEnemy"), this.parentObj) as GameObject;
-        if (_type == UIEnemy.Type.Normal)
+        if (_type == UIEnemy.Type.Enemy)
         {
             gameObject.GetComponent<Image>().sprite = RuntimeResources.IconEnemy(BaseSave.GetInt("Enemy_texture_" + id, false).ToString());
         }

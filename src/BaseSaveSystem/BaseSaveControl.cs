@@ -68,14 +68,14 @@ namespace BaseSaveSystem
         private static string _about;
 
         /// <summary>
-        /// Does nothing outside Clan and ChangeBase. With save false, only rooms and about are
+        /// Does nothing outside Menu and ChangeBase. With save false, only rooms and about are
         /// remembered. Objects must write their positions into BaseSave before BaseSave.Save runs,
         /// and the console position must reach PlayerSave before PlayerSave.Save. The cloud uploads
         /// come last.
         /// </summary>
         public static void Save(bool save, string rooms, string about, Transform console)
         {
-            if (ControlGame._typeGame == ControlGame.TypeGame.Clan || ControlGame._typeGame == ControlGame.TypeGame.ChangeBase)
+            if (ControlGame._typeGame == ControlGame.TypeGame.Menu || ControlGame._typeGame == ControlGame.TypeGame.ChangeBase)
             {
                 _rooms = rooms;
                 _about = about;
@@ -114,7 +114,7 @@ namespace BaseSaveSystem
         /// </summary>
         public static void Save(string rooms, string about, UnityAction _event = null)
         {
-            if (ControlGame._typeGame == ControlGame.TypeGame.Clan || ControlGame._typeGame == ControlGame.TypeGame.ChangeBase)
+            if (ControlGame._typeGame == ControlGame.TypeGame.Menu || ControlGame._typeGame == ControlGame.TypeGame.ChangeBase)
             {
                 _rooms = rooms;
                 _about = about;
@@ -476,7 +476,7 @@ namespace BaseSaveSystem
             BaseSave.SetArrayFloat(namePrefab + id + "param", param);
             BaseSave.Save();
 
-            // This full save does nothing outside Clan and ChangeBase.
+            // This full save does nothing outside Menu and ChangeBase.
             Save(_rooms, _about, null);
         }
 

@@ -9,6 +9,8 @@ using NetworkAsync.Alliance;
 
 namespace NetworkAsync.Profile
 {
+    using Alliance = NetworkAsync.Alliance.Alliance;
+
     public class ProfilePlayerUI : MonoBehaviour
     {
         public static ProfilePlayerUI instance;

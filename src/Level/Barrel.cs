@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Barrel : MonoBehaviour
+{
+    void Start()
+    {
+        ControlGame.instance.SetBarrel(this);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BaseDrones : MonoBehaviour
+{
+    void Start()
+    {
+        ControlGame.instance.SetBaseDrones(this);
+    }
+}

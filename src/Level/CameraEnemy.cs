@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CameraEnemy : MonoBehaviour
+{
+    void Start()
+    {
+        ControlGame.instance.SetCamera(this);
+    }
+}

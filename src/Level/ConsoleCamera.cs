@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ConsoleCamera : MonoBehaviour
+{
+    void Start()
+    {
+        ControlGame.instance.SetConsoleCamera(this);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Generator : MonoBehaviour
+{
+    void Start()
+    {
+        ControlGame.instance.SetGenerator(this);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Laboratory : MonoBehaviour
+{
+    void Start()
+    {
+        ControlGame.instance.SetLaboratory(this);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Laser : MonoBehaviour
+{
+    void Start()
+    {
+        ControlGame.instance.SetLaser(this);
+    }
+}

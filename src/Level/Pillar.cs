@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Pillar : MonoBehaviour
+{
+    void Start()
+    {
+        ControlGame.instance.SetPillar(this);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ServerEnemy : MonoBehaviour
+{
+    void Start()
+    {
+        ControlGame.instance.SetServer(this);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Turret : MonoBehaviour
+{
+    void Start()
+    {
+        ControlGame.instance.SetTurret(this);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Velcro : MonoBehaviour
+{
+    void Start()
+    {
+        ControlGame.instance.SetVelcro(this);
+    }
+}

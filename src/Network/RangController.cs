@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class RangController
+{
+    public static Sprite RangPlayer(string code)
+    {
+        return RuntimeResources.assets["rang"].LoadAsset<Sprite>(code);
+    }
+}

@@ -1,0 +1,10 @@
+namespace NetworkAsync.Leaderboard
+{
+    public class TypeQuest
+    {
+        public enum Type
+        {
+            WinAlliance
+        }
+    }
+}

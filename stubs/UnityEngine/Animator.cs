@@ -1,0 +1,57 @@
+// Stand-in for Unity's UnityEngine.Animator: keeps speed, root motion and the parameters set on it; nothing animates.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Animator : Behaviour
+    {
+        Dictionary<string, object> parameters = new Dictionary<string, object>();
+
+        public float speed { get; set; } = 1f;
+
+        public bool applyRootMotion { get; set; }
+
+        public void SetBool(string name, bool value)
+        {
+            parameters[name] = value;
+        }
+
+        public bool GetBool(string name)
+        {
+            object value;
+            return parameters.TryGetValue(name, out value) && (bool)value;
+        }
+
+        public void SetFloat(string name, float value)
+        {
+            parameters[name] = value;
+        }
+
+        public float GetFloat(string name)
+        {
+            object value;
+            return parameters.TryGetValue(name, out value) ? (float)value : 0f;
+        }
+
+        public void SetInteger(string name, int value)
+        {
+            parameters[name] = value;
+        }
+
+        public int GetInteger(string name)
+        {
+            object value;
+            return parameters.TryGetValue(name, out value) ? (int)value : 0;
+        }
+
+        public void SetTrigger(string name)
+        {
+            parameters[name] = true;
+        }
+
+        public void ResetTrigger(string name)
+        {
+            parameters[name] = false;
+        }
+    }
+}

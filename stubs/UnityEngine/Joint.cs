@@ -1,0 +1,10 @@
+// Stand-in for Unity's UnityEngine.Joint: keeps the anchors and the connected body.
+namespace UnityEngine
+{
+    public class Joint : Component
+    {
+        public Vector3 anchor;
+        public Vector3 connectedAnchor;
+        public Rigidbody connectedBody;
+    }
+}

@@ -1,0 +1,4 @@
+// Stand-in for OneSignal's OSNotificationOpenedResult (OneSignal Unity SDK): the data of an opened notification.
+public class OSNotificationOpenedResult
+{
+}
