@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using BaseSaveSystem.Class;
 using UnityEngine;
@@ -16,39 +15,6 @@ public static class BaseSaveCloud
 {
     private class Runner : MonoBehaviour
     {
-    }
-
-    /// <summary>
-    /// Admits the same types as BaseSaveFile's binder.
-    /// </summary>
-    private sealed class DataPlayerBinder : SerializationBinder
-    {
-        public override Type BindToType(string assemblyName, string typeName)
-        {
-            Type type = Type.GetType(typeName + ", " + assemblyName);
-            if (type == null || !IsAllowed(type))
-            {
-                throw new SerializationException("Type not allowed: " + typeName);
-            }
-            return type;
-        }
-
-        private static bool IsAllowed(Type type)
-        {
-            if (type.IsArray)
-            {
-                return IsAllowed(type.GetElementType());
-            }
-            if (type.IsGenericType)
-            {
-                if (type.GetGenericTypeDefinition() != typeof(List<>))
-                {
-                    return false;
-                }
-                return IsAllowed(type.GetGenericArguments()[0]);
-            }
-            return type.IsPrimitive || type == typeof(string) || type.Assembly == typeof(BaseSaveFile.DataPlayer).Assembly;
-        }
     }
 
     public static void SaveCloud(string idPlayer, string rooms, string about, UnityAction done = null)
@@ -104,7 +70,7 @@ public static class BaseSaveCloud
         }
         MemoryStream ms = new MemoryStream(bytes);
         BinaryFormatter bf = new BinaryFormatter();
-        bf.Binder = new DataPlayerBinder();
+        bf.Binder = new BaseSaveFile.DataPlayerBinder();
         BaseSaveFile.dataPlayer = (BaseSaveFile.DataPlayer)bf.Deserialize(ms);
         ms.Close();
     }

@@ -1,99 +1,32 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
+using BaseSaveSystem.Class;
 using UnityEngine;
 
 /// <summary>
-/// The player's own values, kept in parallel name/value lists like BaseSave and written like
-/// BaseSaveFile to savePlayer.dat. The file is read on first use.
+/// The player's own values, kept in the same parallel name/value lists as the base and written
+/// like BaseSaveFile to savePlayer.dat. The file is read on first use.
 /// </summary>
 public static class PlayerSave
 {
-    private static bool load;
-
-    private static List<string> _intName = new List<string>();
-    private static List<int> _int = new List<int>();
-
-    private static List<string> _floatName = new List<string>();
-    private static List<float> _float = new List<float>();
-
-    private static List<string> _stringName = new List<string>();
-    private static List<string> _string = new List<string>();
-
-    private static List<string> _transformName = new List<string>();
-    private static List<float> _positionX = new List<float>();
-    private static List<float> _positionY = new List<float>();
-    private static List<float> _positionZ = new List<float>();
-
-    private static DataPlayer dataPlayer = new DataPlayer();
+    private static BaseSaveFile.DataPlayer data;
 
     public static string saveFile
     {
         get { return Application.persistentDataPath + "/savePlayer.dat"; }
     }
 
-    [Serializable]
-    public class DataPlayer
-    {
-        public List<string> _intName = new List<string>();
-        public List<int> _int = new List<int>();
-
-        public List<string> _floatName = new List<string>();
-        public List<float> _float = new List<float>();
-
-        public List<string> _stringName = new List<string>();
-        public List<string> _string = new List<string>();
-
-        public List<string> _transformName = new List<string>();
-        public List<float> _posX = new List<float>();
-        public List<float> _posY = new List<float>();
-        public List<float> _posZ = new List<float>();
-    }
-
-    private sealed class DataPlayerBinder : SerializationBinder
-    {
-        public override Type BindToType(string assemblyName, string typeName)
-        {
-            Type type = Type.GetType(typeName + ", " + assemblyName);
-            if (type == null || !IsAllowed(type))
-            {
-                throw new SerializationException("Type not allowed: " + typeName);
-            }
-            return type;
-        }
-
-        private static bool IsAllowed(Type type)
-        {
-            if (type.IsArray)
-            {
-                return IsAllowed(type.GetElementType());
-            }
-            if (type.IsGenericType)
-            {
-                if (type.GetGenericTypeDefinition() != typeof(List<>))
-                {
-                    return false;
-                }
-                return IsAllowed(type.GetGenericArguments()[0]);
-            }
-            return type.IsPrimitive || type == typeof(string) || type.Assembly == typeof(DataPlayer).Assembly;
-        }
-    }
-
     /// <summary>
-    /// With false, it only copies the lists into dataPlayer and no file is written.
+    /// With false, the values stay in memory and no file is written.
     /// </summary>
     public static void Save(bool _saveFile = false)
     {
-        CheckLoad();
-        SaveData();
         if (_saveFile)
         {
             Stream fs = File.Open(saveFile, FileMode.Create);
-            BinaryFormatter bf = new BinaryFormatter();
-            bf.Serialize(fs, dataPlayer);
+            new BinaryFormatter().Serialize(fs, Data());
             fs.Close();
         }
     }
@@ -103,16 +36,15 @@ public static class PlayerSave
     /// </summary>
     public static void Load()
     {
-        load = true;
-        dataPlayer = new DataPlayer();
+        data = new BaseSaveFile.DataPlayer();
         if (File.Exists(saveFile))
         {
             Stream fs = File.Open(saveFile, FileMode.Open);
             try
             {
                 BinaryFormatter bf = new BinaryFormatter();
-                bf.Binder = new DataPlayerBinder();
-                dataPlayer = (DataPlayer)bf.Deserialize(fs);
+                bf.Binder = new BaseSaveFile.DataPlayerBinder();
+                data = (BaseSaveFile.DataPlayer)bf.Deserialize(fs);
             }
             catch (Exception e)
             {
@@ -120,180 +52,94 @@ public static class PlayerSave
             }
             fs.Close();
         }
-        LoadData();
     }
 
-    private static void CheckLoad()
+    private static BaseSaveFile.DataPlayer Data()
     {
-        if (!load)
+        if (data == null)
         {
             Load();
         }
+        return data;
     }
 
-    private static void SaveData()
+    private static int Find(List<string> names, string key, bool log)
     {
-        dataPlayer._intName = _intName;
-        dataPlayer._int = _int;
-
-        dataPlayer._floatName = _floatName;
-        dataPlayer._float = _float;
-
-        dataPlayer._stringName = _stringName;
-        dataPlayer._string = _string;
-
-        dataPlayer._transformName = _transformName;
-        dataPlayer._posX = _positionX;
-        dataPlayer._posY = _positionY;
-        dataPlayer._posZ = _positionZ;
-    }
-
-    private static void LoadData()
-    {
-        _intName = dataPlayer._intName;
-        _int = dataPlayer._int;
-
-        _floatName = dataPlayer._floatName;
-        _float = dataPlayer._float;
-
-        _stringName = dataPlayer._stringName;
-        _string = dataPlayer._string;
-
-        _transformName = dataPlayer._transformName;
-        _positionX = dataPlayer._posX;
-        _positionY = dataPlayer._posY;
-        _positionZ = dataPlayer._posZ;
-    }
-
-    private static void Missing(string key, bool log)
-    {
-        if (log)
+        int i = names.IndexOf(key);
+        if (i == -1 && log)
         {
             Debug.Log("PlayerSave: no key " + key);
+        }
+        return i;
+    }
+
+    private static void Set<T>(List<string> names, List<T> values, string key, T value, bool save)
+    {
+        int i = names.IndexOf(key);
+        if (i == -1)
+        {
+            names.Add(key);
+            values.Add(value);
+        }
+        else
+        {
+            values[i] = value;
+        }
+        if (save)
+        {
+            Save(true);
         }
     }
 
     public static void SetInt(string key, int value, bool save = false)
     {
-        CheckLoad();
-        int i = _intName.IndexOf(key);
-        if (i == -1)
-        {
-            _intName.Add(key);
-            _int.Add(value);
-        }
-        else
-        {
-            _int[i] = value;
-        }
-        if (save)
-        {
-            Save(true);
-        }
+        Set(Data()._intName, Data()._int, key, value, save);
     }
 
     public static int GetInt(string key, bool log = true)
     {
-        CheckLoad();
-        int i = _intName.IndexOf(key);
-        if (i == -1)
-        {
-            Missing(key, log);
-            return 0;
-        }
-        return _int[i];
-    }
-
-    public static void SetFloat(string key, float value, bool save = false)
-    {
-        CheckLoad();
-        int i = _floatName.IndexOf(key);
-        if (i == -1)
-        {
-            _floatName.Add(key);
-            _float.Add(value);
-        }
-        else
-        {
-            _float[i] = value;
-        }
-        if (save)
-        {
-            Save(true);
-        }
+        int i = Find(Data()._intName, key, log);
+        return i == -1 ? 0 : data._int[i];
     }
 
     public static float GetFloat(string key, bool log = true)
     {
-        CheckLoad();
-        int i = _floatName.IndexOf(key);
-        if (i == -1)
-        {
-            Missing(key, log);
-            return 0f;
-        }
-        return _float[i];
+        int i = Find(Data()._floatName, key, log);
+        return i == -1 ? 0f : data._float[i];
     }
 
     public static void SetString(string key, string value, bool save = false)
     {
-        CheckLoad();
-        int i = _stringName.IndexOf(key);
-        if (i == -1)
-        {
-            _stringName.Add(key);
-            _string.Add(value);
-        }
-        else
-        {
-            _string[i] = value;
-        }
-        if (save)
-        {
-            Save(true);
-        }
+        Set(Data()._stringName, Data()._string, key, value, save);
     }
 
     public static string GetString(string key, bool log = true)
     {
-        CheckLoad();
-        int i = _stringName.IndexOf(key);
-        if (i == -1)
-        {
-            Missing(key, log);
-            return string.Empty;
-        }
-        return _string[i];
+        int i = Find(Data()._stringName, key, log);
+        return i == -1 ? string.Empty : data._string[i];
     }
 
     public static void SetPosition(string key, Vector3 value)
     {
-        CheckLoad();
-        int i = _transformName.IndexOf(key);
+        int i = Find(Data()._transformName, key, false);
         if (i == -1)
         {
-            _transformName.Add(key);
-            _positionX.Add(value.x);
-            _positionY.Add(value.y);
-            _positionZ.Add(value.z);
+            data._transformName.Add(key);
+            data._posX.Add(value.x);
+            data._posY.Add(value.y);
+            data._posZ.Add(value.z);
         }
         else
         {
-            _positionX[i] = value.x;
-            _positionY[i] = value.y;
-            _positionZ[i] = value.z;
+            data._posX[i] = value.x;
+            data._posY[i] = value.y;
+            data._posZ[i] = value.z;
         }
     }
 
     public static Vector3 GetPosition(string key, bool log = true)
     {
-        CheckLoad();
-        int i = _transformName.IndexOf(key);
-        if (i == -1)
-        {
-            Missing(key, log);
-            return Vector3.zero;
-        }
-        return new Vector3(_positionX[i], _positionY[i], _positionZ[i]);
+        int i = Find(Data()._transformName, key, log);
+        return i == -1 ? Vector3.zero : new Vector3(data._posX[i], data._posY[i], data._posZ[i]);
     }
 }

@@ -64,7 +64,7 @@ namespace BaseSaveSystem.Class
         /// Only arrays and Lists of primitives, strings or types from this assembly may be read.
         /// Any other type throws SerializationException.
         /// </summary>
-        private sealed class DataPlayerBinder : SerializationBinder
+        internal sealed class DataPlayerBinder : SerializationBinder
         {
             public override Type BindToType(string assemblyName, string typeName)
             {
