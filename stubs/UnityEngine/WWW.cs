@@ -1,7 +1,8 @@
 // Stand-in for Unity's UnityEngine.WWW: a real HTTP request (GET, or POST of a WWWForm) started in the
 // constructor and finished in the background; a coroutine that yields it resumes once isDone.
 // A URL without a scheme is taken as http://. Host setting: when redirectHost ("127.0.0.1:port") is
-// set, every request whose host is not 127.0.0.1 goes to http://redirectHost with the same path and query.
+// set (by default a closed port of this machine), every request whose host is not 127.0.0.1 goes to
+// http://redirectHost with the same path and query.
 using System;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -12,7 +13,7 @@ namespace UnityEngine
 {
     public class WWW
     {
-        public static string redirectHost;
+        public static string redirectHost = "127.0.0.1:1";
 
         private static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = TimeSpan.FromSeconds(30) };
 
