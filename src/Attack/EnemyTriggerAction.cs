@@ -1,8 +1,10 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class EnemyTriggerAction : MonoBehaviour
 {
     public AI ai;
+    [SerializeField] private float distanceAttack = 1.5f;
 
     void Awake()
     {
@@ -22,6 +24,29 @@ public class EnemyTriggerAction : MonoBehaviour
         EnemyController enemy = other.GetComponent<EnemyController>();
         if (enemy != null && !enemy.enabled && enemy.ai != ai)
             ai._OnEnter(enemy.transform, true);
+
+        if (!other.gameObject.CompareTag("Player") || PlayerController.instance == null)
+            return;
+
+        PlayerController player = PlayerController.instance;
+
+        Vector3 toPlayer = player.myTransform.position - ai.transform.position;
+        toPlayer.y = 0;
+        bool near = toPlayer.magnitude <= distanceAttack;
+        if (ai.enabled)
+        {
+            if (near && Vector3.Angle(ai.transform.forward, toPlayer) > 120)
+                player.TargetAttack(ai.transform);
+            else if (player.target == ai.transform)
+                player.TargetAttack(null);
+        }
+        else if (near)
+        {
+            List<Transform> bones = new List<Transform>();
+            foreach (GameObject bone in ai.GetComponent<RagdollManager>().list)
+                bones.Add(bone.transform);
+            player.PointDrag(bones);
+        }
     }
 
     void OnTriggerExit(Collider other)

@@ -30,6 +30,12 @@ public class PositionObject : MonoBehaviour
     [SerializeField]
     private GameObject panelWarning;
 
+    /// <summary>
+    /// The cameras the whole base may hold, handed to MaxRoomUI when editing starts.
+    /// </summary>
+    [SerializeField]
+    private int limitCameras = 3;
+
     private Transform selectObject;
 
     private ObjectImgPosition imgObject;
@@ -43,6 +49,7 @@ public class PositionObject : MonoBehaviour
     {
         ControlGame.instance.Type(value ? ControlGame.TypeGame.ChangeBase : ControlGame.TypeGame.Menu);
         EnableButtonObjects(value);
+        MaxRoomUI.instance.SetLimitCameras(limitCameras);
         if (!value)
         {
             SelectObject(null, null, false);

@@ -9,7 +9,7 @@ namespace UnityEngine
 
         public float speed { get; set; } = 1f;
 
-        public bool applyRootMotion { get; set; }
+        public bool applyRootMotion { get; set; } = true;
 
         public void SetBool(string name, bool value)
         {

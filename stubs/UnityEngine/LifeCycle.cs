@@ -280,6 +280,14 @@ namespace UnityEngine
 
         internal static void Clear()
         {
+            foreach (MonoBehaviour mb in behaviours.ToArray())
+            {
+                if (mb.live && !mb.destroyed)
+                {
+                    mb.live = false;
+                    Call(mb, "OnDisable");
+                }
+            }
             foreach (GameObject go in GameObject.all.ToArray())
             {
                 foreach (Component c in go.components)

@@ -1,5 +1,5 @@
-// Stand-in for Unity's UnityEngine.AI.NavMesh: there is no baked mesh here, so every point counts as
-// lying on the NavMesh and SamplePosition answers the point itself.
+// Stand-in for Unity's UnityEngine.AI.NavMesh: there is no baked mesh here; the NavMesh is taken as the
+// floor plane y = 0, so SamplePosition answers the point dropped onto that floor, when it lies within maxDistance.
 namespace UnityEngine.AI
 {
     public static class NavMesh
@@ -7,10 +7,10 @@ namespace UnityEngine.AI
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
             hit = new NavMeshHit();
-            hit.position = sourcePosition;
-            hit.distance = 0f;
-            hit.hit = true;
-            return true;
+            hit.position = new Vector3(sourcePosition.x, 0f, sourcePosition.z);
+            hit.distance = Mathf.Abs(sourcePosition.y);
+            hit.hit = hit.distance <= maxDistance;
+            return hit.hit;
         }
     }
 }

@@ -80,6 +80,11 @@ namespace UnityEngine.AI
 
         public bool CalculatePath(Vector3 targetPosition, NavMeshPath path)
         {
+            if (navMeshOwner == null)
+            {
+                Debug.LogError("\"CalculatePath\" can only be called on an active agent that has been placed on a NavMesh.");
+                return false;
+            }
             path.m_Corners = new Vector3[] { transform.position, targetPosition };
             path.m_Status = NavMeshPathStatus.PathComplete;
             return true;

@@ -1,0 +1,343 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using BaseSaveSystem;
+using BaseSaveSystem.Class;
+using Example;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+public class AttackTests
+{
+    static readonly string folder = Path.Combine(Path.GetTempPath(), "attack-tests");
+    static Door closedDoor;
+
+    static void Set(object target, string field, object value)
+    {
+        for (System.Type t = target.GetType(); t != null; t = t.BaseType)
+        {
+            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (f != null)
+            {
+                f.SetValue(target, value);
+                return;
+            }
+        }
+    }
+
+    static T Get<T>(object target, string field)
+    {
+        return Scene.Get<T>(target, field);
+    }
+
+    static GameObject Prefab(string name)
+    {
+        GameObject obj = new GameObject(name);
+        obj.SetActive(false);
+        return obj;
+    }
+
+    static void Obj(int id, string name, Vector3 pos, params float[] param)
+    {
+        BaseSaveControl.SetObj(id, name, name, new List<float>(param));
+        BaseSave.SetInt(name + id + "inScene", 1);
+        BaseSave.SetPosition(name + id + "pos", pos);
+    }
+
+    /// <summary>
+    /// The example's menu scene started in the given mode, with the attacked base (console with door level 2,
+    /// teleport, two guards, room 0 open) in ProfileBase.cloudData; runs until the load has ended.
+    /// </summary>
+    static void StartAttack(ControlGame.TypeGame mode, bool drone = false, bool armed = false, bool wait = true)
+    {
+        if (Directory.Exists(folder))
+            Directory.Delete(folder, true);
+        Scene.Start(folder);
+        ScoreLevelCount(true);
+
+        Obj(0, "ControlConsole", new Vector3(2, 0, 2), 0, 2, 0, 0);
+        Obj(1, "Teleport", new Vector3(0, 0, -10));
+        Obj(2, "Enemy", new Vector3(5, 0, 15), 0, 0, 0, 0);
+        Obj(3, "Enemy", new Vector3(-5, 0, 15), 0, 0, 0, 0);
+        if (armed)
+            BaseInventary.SetInventary("InventaryEnemy_2_Gun_0", "Gun1", 1);
+        BaseSave.SetInt("Room_0", 1);
+        BaseSave.SetInt("BaseObjCurrentId", 3);
+        BaseSave.Save();
+        ProfileBase.cloudData = File.ReadAllBytes(BaseSaveFile.saveFile);
+        File.Delete(BaseSaveFile.saveFile);
+        BaseSaveFile.dataPlayer = new BaseSaveFile.DataPlayer();
+        BaseSaveFile.LoadData();
+        ProfileBase.idEnemy = "7";
+        PlayerSave.SetInt("LoadBaseStart", 1);
+
+        GameObject playerPrefab = RuntimeResources.assets["scene_objs"].LoadAsset<GameObject>("player");
+        PlayerController prefabController = playerPrefab.GetComponent<PlayerController>();
+        prefabController.targetMask = ~0;
+        Set(playerPrefab.AddComponent<PlayerSpawn>(), "_renderer", Get<Renderer>(prefabController, "_renderer"));
+        GameObject gun = Prefab("gun_1");
+        gun.AddComponent<PlayerGun>();
+        AssetBundle.Register("player_gun", "gun_1", gun);
+        InventaryControll.SetCell("InventaryPlayer_", 5, "Gun1", 1, false);
+        if (drone)
+        {
+            GameObject d = Prefab("drone_1");
+            d.AddComponent<AudioListener>();
+            d.AddComponent<DroneController>();
+            AssetBundle.Register("drones", "drone_1", d);
+            InventaryControll.SetCell("InventaryPlayer_", 4, "Drone1", 1, false);
+        }
+        GameObject grenade = Prefab("Grenade_0");
+        grenade.AddComponent<Grenade>();
+        Resources.Register("Grenade/Grenade_0", grenade);
+        GameObject wave = Prefab("SoundWave");
+        wave.AddComponent<Projector>().orthographicSize = 0;
+        wave.AddComponent<ProjectorSound>();
+        Resources.Register("Grenade/SoundWave", wave);
+
+        ControlGame._typeGame = mode;
+        Scene.BuildMenuScene();
+        MenuTypeItem items = new GameObject("MenuTypeItem").AddComponent<MenuTypeItem>();
+        GameObject[] cells = new GameObject[8];
+        for (int i = 0; i < cells.Length; i++)
+            cells[i] = new GameObject("Item" + i);
+        Set(items, "items", cells);
+        closedDoor = new GameObject("DoorRoom1").AddComponent<Door>();
+        closedDoor.room = 1;
+        Scene.Fill(closedDoor);
+
+        if (wait)
+            Assert.True(PlayerLoop.RunUntil(() => !ControlGame.instance.waitLoadSave, 10));
+    }
+
+    static List<EnemyController> Enemies()
+    {
+        return GameControllInLevel.instance.enemyController;
+    }
+
+    static void Stick(float x, float y)
+    {
+        Joystik.instance.OnDrag(new PointerEventData(null) { position = new Vector2(x * 100, y * 100) });
+    }
+
+    static int ScoreLevelCount(bool clear)
+    {
+        Dictionary<ScoreLevel.TypeShadowScore, int> score = (Dictionary<ScoreLevel.TypeShadowScore, int>)typeof(ScoreLevel)
+            .GetField("shadowScore", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        if (clear)
+            score.Clear();
+        int count;
+        score.TryGetValue(ScoreLevel.TypeShadowScore.SoundWave, out count);
+        return count;
+    }
+
+    [Fact]
+    public void Attack()
+    {
+        StartAttack(ControlGame.TypeGame.Game, drone: true, wait: false);
+        Assert.True(PlayerLoop.RunUntil(() => Object.FindObjectOfType<EnemyController>() != null, 10));
+        Assert.NotNull(ControlGame.instance.surfaces[0].navMeshData);
+        Assert.True(PlayerLoop.RunUntil(() => !ControlGame.instance.waitLoadSave, 1));
+
+        Assert.True(ControlGame.game.activeSelf);
+        Assert.False(ControlGame.menu.activeSelf);
+        Assert.Equal(new Vector3(0, 0.05f, -10), PlayerController.instance.transform.position);
+        Assert.Equal(new Vector3(0, 0.91f, -9.5f), DroneController.instance.transform.position);
+        Assert.Equal("drone_1(Clone)", DroneController.instance.name);
+        Assert.Same(PlayerController.instance.myTransform, FallowCamera.instance.target);
+        Assert.Equal(2, Enemies().Count);
+        Assert.Equal(new Vector3(5, 0, 15), Enemies()[0].transform.position);
+        Assert.False(Get<GameObject>(LevelMenu.instance, "panelLose").activeSelf);
+
+        Door door = ControlGame.instance.door.Find(d => d.room == 0);
+        GameObject leaf = Get<GameObject>(door, "door");
+        Assert.False(door.close);
+        Assert.True(closedDoor.close);
+        Assert.False(leaf.activeSelf);
+        PlayerLoop.Run(5.8f);
+        Assert.False(leaf.activeSelf);
+        PlayerLoop.Run(0.3f);
+        Assert.True(leaf.activeSelf);
+        Assert.True(Get<GameObject>(closedDoor, "door").activeSelf);
+    }
+
+    [Theory]
+    [InlineData(ControlGame.TypeGame.TestBase)]
+    [InlineData(ControlGame.TypeGame.WatchBase)]
+    public void TestAndWatchLoadTheBase(ControlGame.TypeGame mode)
+    {
+        StartAttack(mode);
+
+        Assert.Equal(2, ControlGame.instance.enemyController.Count);
+        Assert.Equal(mode == ControlGame.TypeGame.TestBase, PlayerController.instance != null);
+        Assert.Equal(mode == ControlGame.TypeGame.WatchBase, ControlGame.watch.activeSelf);
+    }
+
+    [Fact]
+    public void Player()
+    {
+        StartAttack(ControlGame.TypeGame.Game);
+        PlayerController player = PlayerController.instance;
+        foreach (EnemyController guard in Enemies())
+            guard.gameObject.SetActive(false);
+        PlayerLoop.Run(0.5f);
+
+        Stick(1, 0);
+        Vector3 dir = Joystik.InputJoystik(false);
+        PlayerLoop.Run(1f);
+        Assert.True(Vector3.Angle(player.transform.forward, dir) < 10);
+        player.SetGun();
+        Assert.True(player.haveGun);
+        Vector3 start = player.transform.position;
+        PlayerLoop.Run(1f);
+        Assert.InRange(Vector3.Distance(start, player.transform.position), 3.8f, 4.2f);
+
+        PlayerLoop.Run(17.5f);
+        Assert.False(player.limitSpeed);
+        PlayerLoop.Run(1f);
+        Assert.True(player.limitSpeed);
+        start = player.transform.position;
+        PlayerLoop.Run(1f);
+        Assert.InRange(Vector3.Distance(start, player.transform.position), 1.7f, 1.9f);
+        Joystik.instance.OnPointerUp(null);
+        float fill = Get<UnityEngine.UI.Image>(LevelUI.instance, "imgFilledWalk").fillAmount;
+        PlayerLoop.Run(1f);
+        Assert.InRange(Get<UnityEngine.UI.Image>(LevelUI.instance, "imgFilledWalk").fillAmount - fill, 1.2f / 20, 1.4f / 20);
+        player.SetGun();
+
+        player.OpenThrow(true, 0);
+        player.Throw();
+        Assert.True(PlayerLoop.RunUntil(() => Object.FindObjectOfType<Grenade>() != null, 2));
+        Assert.False(player.currentThrow);
+
+        InventaryControll.SetCell("InventaryPlayer_", 2, "Item5", 2, false);
+        player.Invisible();
+        Assert.True(player._invisible);
+        Assert.Equal(1, InventaryControll.GetCellValue("InventaryPlayer_", 2));
+        Assert.True(PlayerLoop.RunUntil(() => !player._invisible, 11));
+
+        EnemyController target = Enemies()[0];
+        target.gameObject.SetActive(true);
+        player.transform.position = target.transform.position - target.transform.forward + Vector3.up * 0.05f;
+        Assert.True(PlayerLoop.RunUntil(() => player.target == target.transform, 1));
+        player.Attack(0);
+        Assert.False(target.enabled);
+        Assert.False(target.GetComponent<RagdollManager>().list[0].GetComponent<Rigidbody>().isKinematic);
+        PlayerLoop.Run(0.2f);
+        player.DragBody();
+        PlayerLoop.Run(0.2f);
+        Assert.Equal(Get<Transform>(player, "arm").position, target.GetComponent<RagdollManager>().list[0].transform.position);
+        Assert.Same(target.GetComponent<RagdollManager>().list[0].GetComponent<Rigidbody>(), Object.FindObjectOfType<SpringJoint>().connectedBody);
+
+        player.PlayerLive(50);
+        Assert.Equal(0.5f, LevelUI.instance.playerLiveImg.fillAmount, 3);
+        player.PlayerLive(60);
+        Assert.False(player.enabled);
+        Assert.True(Get<GameObject>(LevelMenu.instance, "panelLose").activeSelf);
+        Assert.False(Get<CapsuleCollider[]>(player, "capsule")[0].GetComponent<Rigidbody>().isKinematic);
+    }
+
+    [Fact]
+    public void Guards()
+    {
+        StartAttack(ControlGame.TypeGame.Game, armed: true);
+        PlayerController player = PlayerController.instance;
+        EnemyController a = Enemies()[0], b = Enemies()[1];
+        Transform p1 = new GameObject("P1").transform, p2 = new GameObject("P2").transform;
+        p1.position = new Vector3(-15, 0, 15);
+        p2.position = new Vector3(-15, 0, 25);
+        b.typePatrol = 2;
+        b.pathPoints = new List<Transform> { p1, p2 };
+        PlayerLoop.Run(1.2f);
+        Assert.Equal(p1.position, b.ai.agent.destination);
+        Assert.True(PlayerLoop.RunUntil(() => b.ai.agent.destination == p2.position, 10));
+
+        InventaryControll.SetCell("InventaryPlayer_", 2, "Item5", 1, false);
+        player.Invisible();
+        player.transform.position = new Vector3(5, 0.05f, 20);
+        PlayerLoop.Run(0.5f);
+        Assert.False(a.ai.seeTarget);
+        player.Invisible();
+        GameObject wall = new GameObject("Wall");
+        wall.layer = 10;
+        wall.transform.position = new Vector3(5, 1, 17.5f);
+        wall.AddComponent<BoxCollider>().size = new Vector3(4, 4, 0.5f);
+        Set(a.ai, "obstacleMask", (LayerMask)(1 << 10));
+        PlayerLoop.Run(0.5f);
+        Assert.False(a.ai.seeTarget);
+
+        wall.SetActive(false);
+        PlayerLoop.Run(0.2f);
+        Assert.True(a.ai.seeTarget);
+        Assert.Equal(player.transform.position, b.ai.targetPosition);
+        PlayerLoop.Run(1.1f);
+        Assert.False(a.ai.alarm);
+        PlayerLoop.Run(0.4f);
+        Assert.True(a.ai.alarm);
+        Assert.True(b.ai.alarm);
+        Assert.True(LevelUI.instance.playerLiveImg.fillAmount < 0.9f);
+    }
+
+    [Fact]
+    public void SoundWave()
+    {
+        StartAttack(ControlGame.TypeGame.Game);
+        PlayerController player = PlayerController.instance;
+        EnemyController a = Enemies()[0];
+        PlayerLoop.Run(1.2f);
+        player.transform.position = new Vector3(5, 0.05f, 9);
+        player.OpenThrow(true, 0);
+        player.Throw();
+        Assert.True(PlayerLoop.RunUntil(() => Object.FindObjectOfType<ProjectorSound>() != null, 3));
+        Projector wave = Object.FindObjectOfType<Projector>();
+        Vector3 centre = new Vector3(5, 0.05f, 17);
+        Assert.Equal(centre, wave.transform.position);
+        Assert.True(PlayerLoop.RunUntil(() => a.ai.lastPoint == centre + Vector3.up * 0.1f, 1));
+        Assert.True(PlayerLoop.RunUntil(() => wave.orthographicSize >= 4.5f, 3));
+        Assert.True(ScoreLevelCount(false) > 0);
+        PlayerLoop.Step();
+        Assert.True(wave.orthographicSize < 4.5f);
+        Assert.True(PlayerLoop.RunUntil(() => a.ai.targetPosition == new Vector3(5, 0.1f, 15), 6));
+        PlayerLoop.Step(0.5f);
+        Assert.False(wave.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void Ragdoll()
+    {
+        StartAttack(ControlGame.TypeGame.Game);
+        RagdollManager ragdoll = Enemies()[0].GetComponent<RagdollManager>();
+        PlayerLoop.Step();
+        Rigidbody bone = ragdoll.list[0].GetComponent<Rigidbody>();
+        Assert.True(bone.isKinematic);
+        ragdoll.StartRagdoll();
+        Assert.False(bone.isKinematic);
+        Transform arm = new GameObject("Arm").transform;
+        arm.position = new Vector3(1, 1, 1);
+        ragdoll.DragBody(arm, bone);
+        arm.position = new Vector3(2, 1, 1);
+        ragdoll.DragBody(arm, bone);
+        PlayerLoop.Step();
+        SpringJoint spring = Assert.Single(Object.FindObjectsOfType<SpringJoint>());
+        Assert.Equal(arm.position, spring.transform.position);
+        Assert.Same(bone, spring.connectedBody);
+        Assert.Equal(ragdoll.drag, bone.drag);
+        ragdoll.AddForce(Vector3.up * 100);
+        Assert.True(bone.velocity.y > 0);
+    }
+
+    [Fact]
+    public void Spawn()
+    {
+        StartAttack(ControlGame.TypeGame.Game);
+        Renderer renderer = Get<Renderer>(PlayerController.instance, "_renderer");
+        Assert.False(renderer.enabled);
+        PlayerLoop.Step();
+        Assert.False(Joystik.instance.bgCircle.gameObject.activeSelf);
+        Assert.False(renderer.enabled);
+        PlayerLoop.Run(0.15f);
+        Assert.True(renderer.enabled);
+        Assert.True(Joystik.instance.bgCircle.gameObject.activeSelf);
+    }
+}
