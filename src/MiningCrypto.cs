@@ -129,6 +129,7 @@ public class MiningCrypto : MonoBehaviour
     {
         if (ControlConsole.instance != null)
         {
+            this.mining = info;
             this.imgMining.fillAmount = crypto / ControlConsole.instance.spaceCrypto;
             this.infoMining.fillAmount = info / (ControlConsole.instance.spaceCrypto / 2f);
             this._text.text = string.Concat(new object[]

@@ -198,7 +198,7 @@ namespace GameServer
             int level = int.Parse(F(form, "Level") == string.Empty ? "0" : F(form, "Level"), CultureInfo.InvariantCulture);
             double seconds = (DateTime.UtcNow - p.lastMining).TotalSeconds;
             double crypto = Math.Floor(seconds * 0.08 * (level + 1));
-            double info = Math.Floor(seconds * 0.04 * (level + 1));
+            double info = Math.Floor(seconds * 0.032 * (level + 1));
             JsonData jd = new JsonData();
             if (take)
             {
@@ -321,10 +321,11 @@ namespace GameServer
                 case "/Replica/Alliance/removeInvite.php":
                     return a != null && a.invited.Remove(p.id) ? "ok" : "no invite";
                 case "/Replica/Alliance/joinAlliance.php":
-                    if (a == null || p.allianceId != string.Empty)
+                    if (a == null || p.allianceId == a.id)
                     {
                         return Check(false).ToJson();
                     }
+                    state.AllianceOf(p)?.members.Remove(p.id);
                     a.invited.Remove(p.id);
                     a.members.Add(p.id);
                     p.allianceId = a.id;
@@ -334,10 +335,11 @@ namespace GameServer
                     jd["creator_alliance"] = a.creator;
                     return jd.ToJson();
                 case "/Replica/Alliance/leaveAlliance.php":
-                    if (a == null || !a.members.Remove(p.id))
+                    if (a == null || p.allianceId != a.id)
                     {
                         return Check(false).ToJson();
                     }
+                    a.members.Remove(p.id);
                     p.allianceId = string.Empty;
                     return Check(true).ToJson();
                 case "/Replica/Alliance/getMoreAlliance.php":
