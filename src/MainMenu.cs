@@ -193,6 +193,7 @@ public class MainMenu : MonoBehaviour
 
     public void OkRestore()
     {
+        PlayerSaveCloud.CloudSaveFile();
     }
 
 

@@ -460,8 +460,8 @@ public class PlanBase: MonoBehaviour
 
         if (PlayerSave.GetInt("Room_1") == 1 && PlayerSave.GetInt("Room_3") == 0)
         {
-            room[9].img.color = colorOpen;
-            room[9].img.gameObject.GetComponent<ButtonRoom>().number = 3;
+            room[3].img.color = colorOpen;
+            room[3].img.gameObject.GetComponent<ButtonRoom>().number = 3;
         }
 
         if (PlayerSave.GetInt("Room_2") == 1 && PlayerSave.GetInt("Room_5") == 0)
@@ -478,20 +478,20 @@ public class PlanBase: MonoBehaviour
 
         if (PlayerSave.GetInt("Room_6") == 1 && PlayerSave.GetInt("Room_7") == 0)
         {
-            room[6].img.color = colorOpen;
-            room[6].img.gameObject.GetComponent<ButtonRoom>().number = 7;
+            room[7].img.color = colorOpen;
+            room[7].img.gameObject.GetComponent<ButtonRoom>().number = 7;
         }
 
         if (PlayerSave.GetInt("Room_7") == 1 && PlayerSave.GetInt("Room_8") == 0)
         {
-            room[6].img.color = colorOpen;
-            room[6].img.gameObject.GetComponent<ButtonRoom>().number = 8;
+            room[8].img.color = colorOpen;
+            room[8].img.gameObject.GetComponent<ButtonRoom>().number = 8;
         }
 
         if (PlayerSave.GetInt("Room_8") == 1 && PlayerSave.GetInt("Room_9") == 0)
         {
-            room[6].img.color = colorOpen;
-            room[6].img.gameObject.GetComponent<ButtonRoom>().number = 9;
+            room[9].img.color = colorOpen;
+            room[9].img.gameObject.GetComponent<ButtonRoom>().number = 9;
         }
     }
 
