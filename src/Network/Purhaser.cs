@@ -22,6 +22,9 @@ public class Purhaser : MonoBehaviour
         Debug.Log("Restore purchases: " + restored.Count);
     }
 
+    /// <summary>
+    /// Stand-in for the app store's restore: no store is here, so nothing was bought.
+    /// </summary>
     List<string> RestorePurchases()
     {
         return new List<string>();
