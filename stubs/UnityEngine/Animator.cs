@@ -16,12 +16,6 @@ namespace UnityEngine
             parameters[name] = value;
         }
 
-        public bool GetBool(string name)
-        {
-            object value;
-            return parameters.TryGetValue(name, out value) && (bool)value;
-        }
-
         public void SetFloat(string name, float value)
         {
             parameters[name] = value;
@@ -38,20 +32,10 @@ namespace UnityEngine
             parameters[name] = value;
         }
 
-        public int GetInteger(string name)
-        {
-            object value;
-            return parameters.TryGetValue(name, out value) ? (int)value : 0;
-        }
-
         public void SetTrigger(string name)
         {
             parameters[name] = true;
         }
 
-        public void ResetTrigger(string name)
-        {
-            parameters[name] = false;
-        }
     }
 }

@@ -13,6 +13,5 @@ namespace UnityEngine
 
         public float progress { get; private set; }
 
-        public bool allowSceneActivation { get; set; } = true;
     }
 }

@@ -11,11 +11,6 @@ namespace UnityEngine
 
         private bool grounded;
 
-        public bool isGrounded
-        {
-            get { return grounded; }
-        }
-
         public CollisionFlags Move(Vector3 motion)
         {
             if (!enabled || !gameObject.activeInHierarchy)

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Input: reads the input state the host sets; Down/Up sets clear each frame.
+// Stand-in for Unity's UnityEngine.Input: reads the input state the host sets; keysDown clears each frame.
 using System;
 using System.Collections.Generic;
 
@@ -16,12 +16,6 @@ namespace UnityEngine
 
         public static HashSet<string> keysDown = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
-        public static HashSet<int> mouseButtonsDown = new HashSet<int>();
-
-        public static HashSet<int> mouseButtonsUp = new HashSet<int>();
-
-        public static HashSet<int> mouseButtonsHeld = new HashSet<int>();
-
         public static bool GetKeyDown(KeyCode key)
         {
             return keysDown.Contains(key.ToString());
@@ -32,37 +26,14 @@ namespace UnityEngine
             return keysDown.Contains(name);
         }
 
-        public static bool GetMouseButtonDown(int button)
-        {
-            return mouseButtonsDown.Contains(button);
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return mouseButtonsUp.Contains(button);
-        }
-
-        public static bool GetMouseButton(int button)
-        {
-            return mouseButtonsHeld.Contains(button);
-        }
-
-        public static Touch GetTouch(int index)
-        {
-            return touches[index];
-        }
-
         internal static void EndFrame()
         {
             keysDown.Clear();
-            mouseButtonsDown.Clear();
-            mouseButtonsUp.Clear();
         }
 
         internal static void Reset()
         {
             EndFrame();
-            mouseButtonsHeld.Clear();
             mousePosition = Vector3.zero;
             mouseScrollDelta = Vector2.zero;
             touchCount = 0;

@@ -4,7 +4,6 @@ namespace UnityEngine
     public class Joint : Component
     {
         public Vector3 anchor;
-        public Vector3 connectedAnchor;
         public Rigidbody connectedBody;
     }
 }

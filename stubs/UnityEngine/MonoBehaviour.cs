@@ -62,9 +62,5 @@ namespace UnityEngine
             LifeCycle.invokes.Add(new LifeCycle.PendingInvoke(this, methodName, Time.time + time));
         }
 
-        public void CancelInvoke()
-        {
-            LifeCycle.invokes.RemoveAll(i => i.owner == this);
-        }
     }
 }

@@ -40,11 +40,6 @@ namespace UnityEngine
             }
         }
 
-        public int GetInstanceID()
-        {
-            return instanceId;
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().FullName + ")";

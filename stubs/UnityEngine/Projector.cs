@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         public Material material { get; set; }
 
-        public bool orthographic { get; set; }
-
         public float orthographicSize { get; set; } = 10f;
     }
 }

@@ -145,26 +145,6 @@ namespace UnityEngine
             return Normalize(q);
         }
 
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            double dot = Dot(a, b);
-            if (dot < 0.0)
-            {
-                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-                dot = -dot;
-            }
-            if (dot > 0.9995)
-            {
-                return Lerp(a, b, t);
-            }
-            double theta = Math.Acos(Math.Min(dot, 1.0));
-            double sinTheta = Math.Sin(theta);
-            double wa = Math.Sin((1.0 - t) * theta) / sinTheta;
-            double wb = Math.Sin(t * theta) / sinTheta;
-            return new Quaternion((float)(a.x * wa + b.x * wb), (float)(a.y * wa + b.y * wb), (float)(a.z * wa + b.z * wb), (float)(a.w * wa + b.w * wb));
-        }
-
         public static Quaternion operator *(Quaternion lhs, Quaternion rhs)
         {
             return new Quaternion(

@@ -7,7 +7,6 @@ namespace UnityEngine
         private const float fixedStep = 0.02f;
 
         public bool isKinematic;
-        public bool useGravity = true;
         public float mass = 1f;
         public float drag;
         public float angularDrag = 0.05f;

@@ -41,12 +41,6 @@ namespace UnityEngine
             set { m_localScale = value; }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return m_localRotation.eulerAngles; }
-            set { m_localRotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 position
         {
             get { return HasParent ? parentTransform.TransformPoint(m_localPosition) : m_localPosition; }
@@ -99,16 +93,6 @@ namespace UnityEngine
         public Transform root
         {
             get { return HasParent ? parentTransform.root : this; }
-        }
-
-        public int childCount
-        {
-            get { return children.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
         }
 
         public Transform Find(string n)
@@ -213,11 +197,6 @@ namespace UnityEngine
         public Vector3 TransformDirection(Vector3 direction)
         {
             return rotation * direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
         }
 
         public void Translate(Vector3 translation)

@@ -28,11 +28,6 @@ namespace UnityEngine.AI
             set { SetDestination(value); }
         }
 
-        public float remainingDistance
-        {
-            get { return m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0f; }
-        }
-
         public NavMeshPath path
         {
             get

@@ -7,6 +7,5 @@ namespace UnityEngine.UI
     {
         public float verticalNormalizedPosition { get; set; } = 1f;
 
-        public float horizontalNormalizedPosition { get; set; }
     }
 }
