@@ -4,6 +4,7 @@ using System.Reflection;
 using BaseSaveSystem;
 using BaseSaveSystem.Class;
 using Example;
+using static Example.Scene;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
@@ -12,31 +13,6 @@ public class AttackTests
 {
     static readonly string folder = Path.Combine(Path.GetTempPath(), "attack-tests");
     static Door closedDoor;
-
-    static void Set(object target, string field, object value)
-    {
-        for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                f.SetValue(target, value);
-                return;
-            }
-        }
-    }
-
-    static T Get<T>(object target, string field)
-    {
-        return Scene.Get<T>(target, field);
-    }
-
-    static GameObject Prefab(string name)
-    {
-        GameObject obj = new GameObject(name);
-        obj.SetActive(false);
-        return obj;
-    }
 
     static void Obj(int id, string name, Vector3 pos, params float[] param)
     {
@@ -72,40 +48,15 @@ public class AttackTests
         ProfileBase.idEnemy = "7";
         PlayerSave.SetInt("LoadBaseStart", 1);
 
-        GameObject playerPrefab = RuntimeResources.assets["scene_objs"].LoadAsset<GameObject>("player");
-        PlayerController prefabController = playerPrefab.GetComponent<PlayerController>();
-        prefabController.targetMask = ~0;
-        Set(playerPrefab.AddComponent<PlayerSpawn>(), "_renderer", Get<Renderer>(prefabController, "_renderer"));
-        GameObject gun = Prefab("gun_1");
-        gun.AddComponent<PlayerGun>();
-        AssetBundle.Register("player_gun", "gun_1", gun);
         InventaryControll.SetCell("InventaryPlayer_", 5, "Gun1", 1, false);
         if (drone)
-        {
-            GameObject d = Prefab("drone_1");
-            d.AddComponent<AudioListener>();
-            d.AddComponent<DroneController>();
-            AssetBundle.Register("drones", "drone_1", d);
             InventaryControll.SetCell("InventaryPlayer_", 4, "Drone1", 1, false);
-        }
-        GameObject grenade = Prefab("Grenade_0");
-        grenade.AddComponent<Grenade>();
-        Resources.Register("Grenade/Grenade_0", grenade);
-        GameObject wave = Prefab("SoundWave");
-        wave.AddComponent<Projector>().orthographicSize = 0;
-        wave.AddComponent<ProjectorSound>();
-        Resources.Register("Grenade/SoundWave", wave);
 
         ControlGame._typeGame = mode;
         Scene.BuildMenuScene();
-        MenuTypeItem items = new GameObject("MenuTypeItem").AddComponent<MenuTypeItem>();
-        GameObject[] cells = new GameObject[8];
-        for (int i = 0; i < cells.Length; i++)
-            cells[i] = new GameObject("Item" + i);
-        Set(items, "items", cells);
         closedDoor = new GameObject("DoorRoom1").AddComponent<Door>();
         closedDoor.room = 1;
-        Scene.Fill(closedDoor);
+        Fill(closedDoor);
 
         if (wait)
             Assert.True(PlayerLoop.RunUntil(() => !ControlGame.instance.waitLoadSave, 10));

@@ -1,6 +1,6 @@
 using System.IO;
-using System.Reflection;
 using Example;
+using static Example.Scene;
 using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
@@ -8,20 +8,6 @@ using Xunit;
 public class EditingTests
 {
     static readonly string folder = Path.Combine(Path.GetTempPath(), "editing-tests");
-
-    static void Set(object target, string field, object value)
-    {
-        for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                f.SetValue(target, value);
-                return;
-            }
-        }
-        throw new System.MissingFieldException(field);
-    }
 
     static void Near(Vector3 expected, Vector3 actual)
     {
@@ -40,42 +26,13 @@ public class EditingTests
         if (prepare != null)
             prepare();
         Scene.BuildMenuScene();
-        // The scene's camera hits the "...Button" colliders of the Button layer.
-        Set(FallowCamera.instance, "layerButton", (LayerMask)(1 << LayerMask.NameToLayer("Button")));
-        Set(FallowCamera.instance, "border", new Vector4(-20, 20, 20, -20));
         Assert.True(PlayerLoop.RunUntil(() => !ControlGame.instance.waitLoadSave, 10), string.Join("\n", Debug.logs));
         PlayerLoop.Run(1.1f);
     }
 
-    /// <summary>
-    /// A base object with its "...Button" child as the prefabs hold it: a ButtonObj trigger on the Button
-    /// layer with the object's ObjectImgPosition.
-    /// </summary>
-    static ObjectImgPosition Furniture(string name, string button, Vector3 pos, GameObject parent = null)
+    static GameObject Spawn(string prefab, Vector3 position)
     {
-        GameObject obj = parent ?? new GameObject(name);
-        if (parent == null)
-        {
-            obj.transform.position = pos;
-            obj.AddComponent<BoxCollider>();
-            obj.AddComponent<BaseSaveSystem.ObjBase>();
-        }
-        GameObject b = new GameObject(button);
-        b.transform.SetParent(obj.transform, false);
-        b.tag = "ButtonObj";
-        b.layer = LayerMask.NameToLayer("Button");
-        b.AddComponent<BoxCollider>().isTrigger = true;
-        ObjectImgPosition img = b.AddComponent<ObjectImgPosition>();
-        img._green = Color.green;
-        img._red = Color.red;
-        img._meshBox = b.AddComponent<MeshRenderer>();
-        img.line = b.AddComponent<LineRenderer>();
-        Set(img, "colliders", new ObjectImgPosition.ColliderObj { box = new BoxCollider[0], mesh = new MeshCollider[0], capsule = new CapsuleCollider[0] });
-        Set(img, "_meshs", new MeshRenderer[0]);
-        Set(img, "objFindChild", new[] { obj });
-        Scene.Fill(img);
-        Scene.Get<GameObject>(img, "img").AddComponent<MeshRenderer>();
-        return img;
+        return Object.Instantiate(RuntimeResources.assets["scene_objs"].LoadAsset<GameObject>(prefab), position, Quaternion.identity);
     }
 
     static void Tap(Transform button)
@@ -87,7 +44,7 @@ public class EditingTests
 
     static Color Tint(ObjectImgPosition img)
     {
-        return Scene.Get<GameObject>(img, "img").GetComponent<MeshRenderer>().material.GetColor("_TintColor");
+        return Get<GameObject>(img, "img").GetComponent<MeshRenderer>().material.GetColor("_TintColor");
     }
 
     static GameObject Box(string name, string tag, Vector3 pos, Vector3 size)
@@ -103,11 +60,9 @@ public class EditingTests
     public void BaseEditing()
     {
         Launch();
-        ObjectImgPosition turret = Furniture("Turret", "TurretButton", new Vector3(1, 0, -1));
-        turret.limit = turret.gun = true;
-        ObjectImgPosition barrel = Furniture("Barrel", "BarButton", new Vector3(-1, 0, 1));
-        barrel.barrel = true;
-        Furniture("Camera", "CameraButton", new Vector3(-2, 0, -2))._camera = true;
+        ObjectImgPosition turret = BaseSaveSystem.BaseSaveControl.instance.objsBase.Find(o => o.name == "Turret").GetComponentInChildren<ObjectImgPosition>();
+        turret.transform.parent.position = new Vector3(1, 0, -1);
+        Spawn("barrel_explosion", new Vector3(-1, 0, 1));
         PlayerLoop.Step();
 
         MainMenu.instance.ChangeBase();
@@ -116,7 +71,7 @@ public class EditingTests
         Tap(turret.transform);
 
         Assert.Same(turret, PositionObject.instance.ImgOject());
-        Assert.True(Scene.Get<GameObject>(turret, "img").activeSelf);
+        Assert.True(Get<GameObject>(turret, "img").activeSelf);
         Assert.Equal(Color.green, Tint(turret));
         Assert.True(turret.saved);
 
@@ -138,16 +93,16 @@ public class EditingTests
 
         FallowCamera.instance.Move(Vector2.zero);
         MaxRoomUI ui = MaxRoomUI.instance;
-        Assert.Equal("1 / 3", Scene.Get<UnityEngine.UI.Text>(ui, "maxRoomText").text);
+        Assert.Equal("1 / 3", Get<UnityEngine.UI.Text>(ui, "maxRoomText").text);
         Assert.Equal("1 / 3", ui.maxBarrel.text);
-        Assert.Equal("1 / 3", Scene.Get<UnityEngine.UI.Text>(ui, "maxCamera").text);
+        Assert.Equal("1 / 3", Get<UnityEngine.UI.Text>(ui, "maxCamera").text);
         Assert.False(PositionObject.instance.limitRoom);
 
         for (int i = 0; i < 3; i++)
-            Furniture("Turret" + i, "TurretButton", new Vector3(i - 1, 0, 3)).limit = true;
+            Spawn("turret", new Vector3(i - 1, 0, 3));
         PlayerLoop.Step();
         FallowCamera.instance.Move(Vector2.zero);
-        Assert.Equal("4 / 3", Scene.Get<UnityEngine.UI.Text>(ui, "maxRoomText").text);
+        Assert.Equal("4 / 3", Get<UnityEngine.UI.Text>(ui, "maxRoomText").text);
         Assert.True(PositionObject.instance.limitRoom);
         Assert.True(ui.CheckAllRooms());
         Assert.False(ui.CheckAllRoomsBarrel());
@@ -163,12 +118,8 @@ public class EditingTests
         Box("Wall", "Untagged", new Vector3(-8, 1, 0), new Vector3(0.2f, 3, 10)).layer = LayerMask.NameToLayer("Wall");
         Box("Wall", "Untagged", new Vector3(0, 1, 6), new Vector3(10, 3, 0.2f)).layer = LayerMask.NameToLayer("Wall");
         Box("Wall", "Untagged", new Vector3(0, 1, -7), new Vector3(10, 3, 0.2f)).layer = LayerMask.NameToLayer("Wall");
-        ObjectImgPosition ghost = Furniture("CameraGhost", "CameraButton", new Vector3(0, 0, 0));
-        ghost._camera = true;
-        Set(ghost, "ghost", true);
-        Set(ghost, "layerWall", (LayerMask)(1 << LayerMask.NameToLayer("Wall")));
-        ghost.rayWall.localPosition = new Vector3(0, 1, 0);
-        Set(CreateFurniture.instance, "ghost", ghost);
+        ObjectImgPosition ghost = Get<ObjectImgPosition>(CreateFurniture.instance, "ghost");
+        ghost.transform.parent.gameObject.SetActive(true);
         PlayerLoop.Run(0.2f);
         Assert.Same(ghost, CreateFurniture.instance.ImgGhost());
         Assert.True(ghost.line.enabled);
@@ -188,7 +139,7 @@ public class EditingTests
             PlayerSave.SetInt("MouseCamera", 1);
         });
         FallowCamera cam = FallowCamera.instance;
-        Transform target = Scene.Get<Transform>(cam, "playerTarget");
+        Transform target = Get<Transform>(cam, "playerTarget");
         Near(new Vector3(14, 10, 14), cam.transform.position);
         Assert.Equal(50f, cam.transform.eulerAngles.x, 3);
 
@@ -198,12 +149,9 @@ public class EditingTests
         PlayerLoop.Run(2f);
 
         // Menu taps: the console opens its menu, a turret its info panel.
-        Furniture("ControlConsole", "ButtonConsole", Vector3.zero, ControlConsole.instance.gameObject);
         GameObject turret = BaseSaveSystem.BaseSaveControl.instance.objsBase.Find(o => o.name == "Turret").gameObject;
-        Furniture("Turret", "TurretButton", Vector3.zero, turret);
-        PlayerLoop.Step();
         Tap(ControlConsole.instance.transform.Find("ButtonConsole"));
-        Assert.True(Scene.Get<GameObject>(ControlConsoleMenu.instance, "panel").activeSelf);
+        Assert.True(Get<GameObject>(ControlConsoleMenu.instance, "panel").activeSelf);
         Assert.False(FallowCamera.move);
         FallowCamera.move = true;
         Tap(turret.transform.Find("TurretButton"));
@@ -231,14 +179,6 @@ public class EditingTests
         Launch(() =>
         {
             ControlGame._typeGame = ControlGame.TypeGame.Game;
-            GameObject drone = new GameObject("drone_1");
-            drone.SetActive(false);
-            drone.AddComponent<AudioListener>();
-            drone.AddComponent<DroneController>();
-            AssetBundle.Register("drones", "drone_1", drone);
-            GameObject map = new GameObject("Map_0");
-            map.SetActive(false);
-            AssetBundle.Register("maps", "Map_0", map);
             InventaryControll.SetCell("InventaryPlayer_", 4, "Drone1", 1, false);
         }, true);
         FallowCamera cam = FallowCamera.instance;
@@ -262,7 +202,7 @@ public class EditingTests
         PlayerController.instance.radiusGrenade = 4;
         cam.StartMove();
         cam.MoveLevel(new Vector2(-100, 100));
-        Near(new Vector3(2, 10, -8), Scene.Get<Transform>(cam, "fingerTarget").position);
+        Near(new Vector3(2, 10, -8), Get<Transform>(cam, "fingerTarget").position);
     }
 
     [Fact]

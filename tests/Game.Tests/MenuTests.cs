@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using BaseSaveSystem;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -9,6 +8,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
+using static Example.Scene;
 using Scene = Example.Scene;
 
 public class MenuTests
@@ -29,39 +29,19 @@ public class MenuTests
         Assert.DoesNotContain(Debug.logs, l => l.Contains("Exception"));
     }
 
-    static void SetField(object target, string field, object value)
-    {
-        FieldInfo f = null;
-        for (Type t = target.GetType(); f == null; t = t.BaseType)
-        {
-            f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-        }
-        f.SetValue(target, value is int && f.FieldType.IsEnum ? Enum.ToObject(f.FieldType, value) : value);
-    }
-
     static GameObject Spawn(string prefab, Vector3 position)
     {
         return Object.Instantiate(RuntimeResources.assets["scene_objs"].LoadAsset<GameObject>(prefab), position, Quaternion.identity);
     }
 
-    static T Prefab<T>(string path) where T : Component
-    {
-        GameObject obj = new GameObject(path);
-        obj.SetActive(false);
-        T component = obj.AddComponent<T>();
-        Scene.Fill(component);
-        Resources.Register(path, obj);
-        return component;
-    }
-
     static bool On(object target, string field)
     {
-        return Scene.Get<GameObject>(target, field).activeSelf;
+        return Get<GameObject>(target, field).activeSelf;
     }
 
     static string PanelOkText()
     {
-        return Scene.Get<Text>(PanelOk.instance, "text").text;
+        return Get<Text>(PanelOk.instance, "text").text;
     }
 
     static string Mode()
@@ -78,12 +58,7 @@ public class MenuTests
     public void Job4_Modes()
     {
         Launch();
-        GameObject img = new GameObject("ObjImg");
-        ObjectImgPosition pos = img.AddComponent<ObjectImgPosition>();
-        Scene.Fill(pos);
-        pos.colliderButton = img.AddComponent<BoxCollider>();
-        pos._meshBox = img.AddComponent<MeshRenderer>();
-        SetField(pos, "objFindChild", new GameObject[0]);
+        ObjectImgPosition pos = ControlConsole.instance.GetComponentInChildren<ObjectImgPosition>();
         Spawn("laser", new Vector3(20, 0, 0));
         Spawn("velcro", new Vector3(22, 0, 0));
         PlayerLoop.Step();
@@ -138,28 +113,14 @@ public class MenuTests
         NoExceptions();
     }
 
-    static InventoryArray[] Boxes(int count, Transform parent)
-    {
-        InventoryArray[] boxes = new InventoryArray[count];
-        for (int i = 0; i < count; i++)
-        {
-            boxes[i] = new GameObject("Box").AddComponent<InventoryArray>();
-            boxes[i].transform.SetParent(parent);
-        }
-        return boxes;
-    }
-
     [Fact]
     public void Job7_MainMenu()
     {
         Launch();
         MainMenu menu = MainMenu.instance;
-        menu.inventary = Object.FindObjectOfType<Inventary>();
-        GameObject container = new GameObject("Boxes");
-        InventoryArray[] boxes = Boxes(4, container.transform);
-        InventoryArray[] players = Boxes(2, menu.transform);
-        SetField(menu, "arrayInventary", boxes);
-        SetField(menu, "arrayInventaryPlayer", players);
+        InventoryArray[] boxes = Get<InventoryArray[]>(menu, "arrayInventary");
+        InventoryArray[] players = Get<InventoryArray[]>(menu, "arrayInventaryPlayer");
+        GameObject container = boxes[0].transform.parent.gameObject;
 
         GameObject panel = new GameObject("Panel");
         menu.OpenPanel(panel);
@@ -167,7 +128,7 @@ public class MenuTests
         menu.ClosePanel(panel.AddComponent<AnimationMenu>());
         Assert.True(!panel.activeSelf && FallowCamera.move);
 
-        GameObject[] shop = Scene.Get<GameObject[]>(UIMenu.instance, "shopPanels");
+        GameObject[] shop = Get<GameObject[]>(UIMenu.instance, "shopPanels");
         menu.ShopButtons(1);
         Assert.True(shop[1].activeSelf && !shop[0].activeSelf && UIMenu.instance.shopButtons[0].interactable && !UIMenu.instance.shopButtons[1].interactable);
         menu.OpenShopContainer();
@@ -178,7 +139,7 @@ public class MenuTests
         Assert.True(On(UIMenu.instance, "panelInventary") && On(LockedInfo.instance, "panel"));
         Assert.DoesNotContain(menu.butFlash, b => b.activeSelf);
 
-        GameObject bank = Scene.Get<GameObject>(AllianceBank.instance, "panelBank");
+        GameObject bank = Get<GameObject>(AllianceBank.instance, "panelBank");
         menu.OpenInventaryPlayer(2);
         Assert.True(bank.activeSelf && !container.activeSelf && players[1].gameObject.activeSelf);
         Assert.True(menu.inventary.arrayPlayer == players[1] && menu.inventary.arrayBox == boxes[0]);
@@ -240,24 +201,16 @@ public class MenuTests
     public void Job8_BasePlan()
     {
         Launch();
-        PlanBase plan = new GameObject("PlanBase").AddComponent<PlanBase>();
-        plan.room = new PlanBase.RoomData[10];
-        for (int i = 0; i < 10; i++)
-        {
-            GameObject room = new GameObject("Room" + i);
-            room.AddComponent<ButtonRoom>();
-            room.AddComponent<Outline>();
-            plan.room[i] = new PlanBase.RoomData { img = room.AddComponent<Image>() };
-        }
-        SetField(plan, "planType", 0);
+        PlanBase plan = Get<PlanBase>(BaseEditor.instance, "planBase");
+        Set(plan, "planType", 0);
         Assert.Equal("1367", Offered(plan, 0b101));
-        SetField(plan, "planType", 4);
+        Set(plan, "planType", 4);
         Assert.Equal("347", Offered(plan, 0b1100111));
         Assert.Equal("8", Offered(plan, 0b11111111));
         Assert.Equal("9", Offered(plan, 0b111111111));
         for (int type = 0; type < 4; type++)
         {
-            SetField(plan, "planType", type);
+            Set(plan, "planType", type);
             for (int mask = 1; mask < 1024; mask += 2)
             {
                 string offered = Offered(plan, mask);
@@ -287,7 +240,7 @@ public class MenuTests
 
         MainMenu.instance.OpenFind();
         Assert.True(MenuFind.instance.panelFind.activeSelf);
-        Button[] buttons = Scene.Get<Button[]>(MenuFind.instance, "buttons");
+        Button[] buttons = Get<Button[]>(MenuFind.instance, "buttons");
         Assert.Equal(new[] { true, true, false, true, false, true }, Array.ConvertAll(buttons, b => b.interactable));
 
         MenuFind.instance.Click(3);
@@ -313,19 +266,14 @@ public class MenuTests
         MainMenu.instance.inventary.selectInventary = "InventaryPlayer_";
         MainMenu.instance.inventary.selectCell = cell;
         PlayerLoop.Step();
-        return Scene.Get<Transform>(InstallModul.instance, "parentCellForInstal").GetComponentsInChildren<PanelSelectInstall>();
+        return Get<Transform>(InstallModul.instance, "parentCellForInstal").GetComponentsInChildren<PanelSelectInstall>();
     }
 
     [Fact]
     public void Job12_InstallGunOrModule()
     {
         Launch();
-        MainMenu.instance.inventary = Object.FindObjectOfType<Inventary>();
-        Prefab<PanelSelectInstall>("UI/SelectInstall");
-        Prefab<Image>("UI/ImgEnemy");
-        Prefab<MeshRenderer>("Guns/Item24");
-        GameObject panel = Scene.Get<GameObject>(InstallModul.instance, "panel");
-        panel.AddComponent<AnimationMenu>();
+        GameObject panel = Get<GameObject>(InstallModul.instance, "panel");
         InventaryControll.SetCell("InventaryBase_", 2, "Item10", 1, false);
         PlayerSave.SetString("InventaryBase_2param", "0,0,0,0,7");
 
@@ -350,7 +298,7 @@ public class MenuTests
         Assert.True(panel.activeSelf && Cell("InventaryPlayer_", 3) == "Item24");
         Install(row);
         Assert.Equal(string.Empty, Cell("InventaryPlayer_", 3));
-        Assert.NotNull(guard.GetComponentInChildren<MeshRenderer>());
+        Assert.NotNull(Get<Transform>(guard.GetComponent<EnemyController>(), "handRiffle").GetComponentInChildren<MeshRenderer>());
         BaseSave.Load();
         Assert.Equal("Item24 13", BaseInventary.GetInventaryName("InventaryEnemy_9_Gun_0") + " " + BaseInventary.GetInventaryValue("InventaryEnemy_9_Gun_0"));
         NoExceptions();
@@ -360,17 +308,14 @@ public class MenuTests
     public void Job13_ItemCellChoice()
     {
         Launch();
-        Prefab<InventaryItem>("UI/Items/Item5").gameObject.AddComponent<Reference.CallReference>();
-        CellSelectItem[] cells = new CellSelectItem[2];
+        CellSelectItem[] cells = MoreUIControl.instance.GetComponentsInChildren<CellSelectItem>();
         for (int i = 0; i < 2; i++)
         {
             InventaryControll.SetCell("InventaryBase_", i + 1, "Item5", 3 + i, false);
-            cells[i] = new GameObject("Cell" + i).AddComponent<CellSelectItem>();
-            Scene.Fill(cells[i]);
             cells[i].Set("InventaryBase_", i + 1, "Item5", MainMenu.instance.inventary);
         }
         InventaryItem shown = cells[0].GetComponentInChildren<InventaryItem>();
-        Assert.True(Scene.Get<Text>(shown, "countText").text == "3" && !shown.enabled);
+        Assert.True(Get<Text>(shown, "countText").text == "3" && !shown.enabled);
 
         cells[0].Click();
         cells[1].Click();
@@ -390,10 +335,10 @@ public class MenuTests
         UIMenu.instance._Start();
         PlayerLoop.Run(2f);
         Assert.True(PlayerSave.GetInt("LevelPlayer") == 5 && On(LvlManager.instance, "panel"));
-        Assert.Equal("4183 38", Scene.Get<Text>(LvlManager.instance, "crypto").text + " " + Scene.Get<Text>(LvlManager.instance, "gold").text);
+        Assert.Equal("4183 38", Get<Text>(LvlManager.instance, "crypto").text + " " + Get<Text>(LvlManager.instance, "gold").text);
         Assert.True(EncriptValue.GetInt("Crypto") == crypto + 4183 && EncriptValue.GetInt("Gold") == gold + 38 && PlayerSave.GetInt("PanelAwardNewLevel") == 0);
         Assert.Equal("5 0/26411", UIMenu.instance.lvlPlayerText.text + " " + UIMenu.instance.poitnLvlPlayerText.text);
-        Assert.True(Scene.Get<GameObject>(LvlManager.instance, "buttonLeague").GetComponent<Button>().interactable);
+        Assert.True(Get<GameObject>(LvlManager.instance, "buttonLeague").GetComponent<Button>().interactable);
         Assert.True(Scene.server.state.Get(id).values.Remove("InLeague"));
         Assert.Equal(LocalizationManager.GetWord("OpenLeague"), PanelOkText());
 
@@ -410,20 +355,16 @@ public class MenuTests
     public void Job29_PlayerPreview()
     {
         Launch();
-        PlayerUI prefab = Prefab<PlayerUI>("UI/ModelUI/PlayerUI");
-        SetField(prefab, "mat", new Material(Shader.Find("Standard")));
-        SetField(prefab, "mesh", prefab.gameObject.AddComponent<SkinnedMeshRenderer>());
-        AssetBundle.Register("player_gun", "gun_24", Prefab<MeshRenderer>("Gun24").gameObject);
-        InstallTexture install = new GameObject("InstallTexture").AddComponent<InstallTexture>();
+        InstallTexture install = InstallTexture.instance;
         PlayerSave.SetInt("Player_texture_", 3);
         InventaryControll.SetCell("InventaryPlayer_", 5, "Item24", 1, false);
 
         ControlGame.instance.SetPlayerUI(MainMenu.instance.transform);
         PlayerLoop.Step();
         PlayerUI ui = install.playerUI;
-        SkinnedMeshRenderer mesh = Scene.Get<SkinnedMeshRenderer>(ui, "mesh");
+        SkinnedMeshRenderer mesh = Get<SkinnedMeshRenderer>(ui, "mesh");
         Assert.Equal("3", mesh.material.GetTexture("_MainTex").name);
-        Assert.NotNull(Scene.Get<Transform>(ui, "spawn").GetComponentInChildren<MeshRenderer>());
+        Assert.NotNull(Get<Transform>(ui, "spawn").GetComponentInChildren<MeshRenderer>());
 
         ui.Install(2);
         Assert.Equal("2", mesh.material.GetTexture("_MainTex").name);
@@ -435,15 +376,13 @@ public class MenuTests
     public void Job31_ButtonLayout()
     {
         Launch();
-        GameObject scaleObj = new GameObject("Scale");
-        Slider slider = scaleObj.AddComponent<Slider>();
-        slider.maxValue = 2;
-        Image image = scaleObj.AddComponent<Image>();
-        ScaleButton scale = scaleObj.AddComponent<ScaleButton>();
+        ScaleButton scale = ScaleButton.instance;
+        Slider slider = scale.GetComponent<Slider>();
+        Image image = scale.GetComponent<Image>();
         GameObject obj = new GameObject("Button1", typeof(RectTransform));
         obj.transform.localPosition = new Vector3(10, 20, 0);
         ButtonPosition button = obj.AddComponent<ButtonPosition>();
-        SetField(SettingButton.instance, "button", new[] { button });
+        Set(SettingButton.instance, "button", new[] { button });
         PlayerLoop.Step();
         Assert.False(image.enabled);
 

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using NetworkAsync.Alliance;
 using NetworkAsync.Leaderboard;
 using NetworkAsync.League;
@@ -12,6 +11,7 @@ using UnityEngine.UI;
 using Xunit;
 using Alliance = NetworkAsync.Alliance.Alliance;
 using Player = GameServer.Player;
+using static Example.Scene;
 using Scene = Example.Scene;
 
 public class ServerJobsTests : IDisposable
@@ -41,31 +41,6 @@ public class ServerJobsTests : IDisposable
         LeagueUI.awardAlliance = 0;
         Scene.BuildMenuScene();
         Assert.True(PlayerLoop.RunUntil(() => ControlGame.instance.loadServer && !ControlGame.canvasLoadLevel.activeSelf, 10f));
-    }
-
-    static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-    }
-
-    static Text[] Texts(int count)
-    {
-        return Enumerable.Range(0, count).Select(i => new GameObject("Text" + i).AddComponent<Text>()).ToArray();
-    }
-
-    static T Get<T>(object target, string field)
-    {
-        return Scene.Get<T>(target, field);
-    }
-
-    static GameObject Prefab<T>(string name) where T : Component
-    {
-        GameObject obj = new GameObject(name);
-        obj.SetActive(false);
-        obj.AddComponent<Image>();
-        Scene.Fill(obj.AddComponent<T>());
-        Resources.Register("test/" + name, obj);
-        return obj;
     }
 
     static Player Seed(string id, string name, string allianceId = "", params string[] values)
@@ -128,17 +103,6 @@ public class ServerJobsTests : IDisposable
         Assert.Equal("250", Value(Me, "crypto"));
     }
 
-    static LeagueUI LeagueScene()
-    {
-        LeagueUI league = LeagueUI.instance;
-        Set(league, "prefabPanel", Prefab<PanelRank>("PanelRank"));
-        Set(league, "prefabAward", Prefab<PanelPlace>("PanelPlace"));
-        Set(league, "dataBatlle", Texts(4));
-        league.colorYourRank = Color.green;
-        Scene.Fill(new GameObject("Leaderboard").AddComponent<LeaderboardUI>());
-        return league;
-    }
-
     static T[] Rows<T>(LeagueUI league) where T : Component
     {
         return Get<RectTransform>(league, "parentList").GetComponentsInChildren<T>(true).Where(r => r != null).ToArray();
@@ -154,7 +118,7 @@ public class ServerJobsTests : IDisposable
             Seed("p" + i, "Rival" + i, "", "InLeague", "1", "info", (100 * i).ToString());
         }
         Seed(Me, "Me", "", "InLeague", "1", "info", "250");
-        LeagueUI league = LeagueScene();
+        LeagueUI league = LeagueUI.instance;
 
         league.Open();
         Assert.True(PlayerLoop.RunUntil(() => Get<GameObject>(league, "panel").activeSelf, 10f));
@@ -179,7 +143,7 @@ public class ServerJobsTests : IDisposable
         Seed("p1", "Mate", "A1", "info", "90");
         Seed("p2", "Enemy", "A2", "info", "50");
         Reload();
-        LeagueUI league = LeagueScene();
+        LeagueUI league = LeagueUI.instance;
 
         league.OpenAlliance();
         Assert.True(PlayerLoop.RunUntil(() => Get<GameObject>(league, "panel").activeSelf, 10f));
@@ -216,19 +180,10 @@ public class ServerJobsTests : IDisposable
         Assert.Equal(0, EncriptValue.GetInt("Gold"));
     }
 
-    static ProfilePlayerUI ProfileScene()
-    {
-        ProfilePlayerUI ui = ProfilePlayerUI.instance;
-        Set(ui, "dataPlayer", Texts(6));
-        Get<Text[]>(ui, "dataPlayer")[3].transform.SetParent(new GameObject("AllianceRow").transform);
-        Get<GameObject>(ui, "panelProfile").AddComponent<AnimationMenu>();
-        return ui;
-    }
-
     void OpenProfile(string id)
     {
         PanelAttack row = new GameObject("Row").AddComponent<PanelAttack>();
-        Scene.Fill(row);
+        Fill(row);
         row.Set(id, "Bob", "-1", "0", "0", "0", "0");
         row.OpenProfile();
         Assert.True(PlayerLoop.RunUntil(() => Get<GameObject>(ProfilePlayerUI.instance, "panel").activeSelf, 10f));
@@ -241,7 +196,7 @@ public class ServerJobsTests : IDisposable
         Seed(Me, "Me", "A1");
         Seed("50", "Bob", "A2", "Level", "6", "scene", "2", "info", "40");
         Reload();
-        ProfilePlayerUI ui = ProfileScene();
+        ProfilePlayerUI ui = ProfilePlayerUI.instance;
 
         OpenProfile("50");
         Assert.Equal(new[] { "Bob", "6", "40", "AllianceA2", "1", "1" }, Get<Text[]>(ui, "dataPlayer").Select(t => t.text));
@@ -278,7 +233,7 @@ public class ServerJobsTests : IDisposable
             State.alliances["A1"].invited.Add("52");
         }
         Reload();
-        ProfilePlayerUI ui = ProfileScene();
+        ProfilePlayerUI ui = ProfilePlayerUI.instance;
 
         OpenProfile("51");
         Assert.False(Get<GameObject>(ui, "buttonInvite").activeSelf);
@@ -300,19 +255,9 @@ public class ServerJobsTests : IDisposable
     static PanelInvite[] OpenInvites()
     {
         ProfilePlayerUI ui = ProfilePlayerUI.instance;
-        Transform parent = Get<GameObject>(ui, "panelInvite").transform;
-        parent.gameObject.AddComponent<AnimationMenu>();
-        for (int i = 0; i < 3; i++)
-        {
-            Transform child = new GameObject("Level" + i).transform;
-            child.SetParent(parent, false);
-            parent = child;
-        }
-        Set(ui, "parentInvite", parent);
-        Set(ui, "prefabInvite", Prefab<PanelInvite>("PanelInvite"));
         ui.OpenPanelInvite();
         Assert.True(PlayerLoop.RunUntil(() => Get<GameObject>(ui, "panelInviteLoad").activeSelf, 10f));
-        return parent.GetComponentsInChildren<PanelInvite>();
+        return Get<Transform>(ui, "parentInvite").GetComponentsInChildren<PanelInvite>();
     }
 
     [Fact]
@@ -386,7 +331,7 @@ public class ServerJobsTests : IDisposable
         GameControllInLevel.afterListAttack = false;
         FindEnemy.instance._Start();
         PanelAttack row = new GameObject("Row").AddComponent<PanelAttack>();
-        Scene.Fill(row);
+        Fill(row);
 
         row.Set("7", "-1", "-1", "10", "20", "0", "0");
         Assert.Equal(LocalizationManager.GetWord("NotData"), Get<Text>(row, "nameText").text);
