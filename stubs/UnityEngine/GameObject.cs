@@ -28,14 +28,6 @@ namespace UnityEngine
             all.Add(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
-        }
-
         public Transform transform
         {
             get { return m_transform; }

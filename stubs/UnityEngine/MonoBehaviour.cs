@@ -27,25 +27,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in LifeCycle.coroutines)
-            {
-                if (c.owner == this && c.routine == routine)
-                {
-                    c.done = true;
-                }
-            }
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.owner == this)
-            {
-                routine.done = true;
-            }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in LifeCycle.coroutines)

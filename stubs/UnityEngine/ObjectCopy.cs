@@ -81,11 +81,9 @@ namespace UnityEngine
             c.active = src.active;
             c.tag = src.tag;
             c.layer = src.layer;
-            RectTransform srcRect = src.transform as RectTransform;
-            if (srcRect != null)
+            if (src.transform is RectTransform)
             {
                 c.UseRectTransform();
-                ((RectTransform)c.transform).sizeDelta = srcRect.sizeDelta;
             }
             c.transform.CopyLocal(src.transform);
             map[src] = c;

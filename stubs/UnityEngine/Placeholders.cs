@@ -19,9 +19,9 @@ namespace UnityEngine
             {
                 obj = new Sprite();
             }
-            else if (type == typeof(Texture) || type == typeof(Texture2D))
+            else if (type == typeof(Texture))
             {
-                obj = new Texture2D(1, 1);
+                obj = new Texture();
             }
             else if (type == typeof(AudioClip))
             {

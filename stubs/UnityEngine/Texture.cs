@@ -1,14 +1,7 @@
-// Stand-in for Unity's UnityEngine.Texture: an image asset with a size, not drawn.
+// Stand-in for Unity's UnityEngine.Texture: an image asset, not drawn.
 namespace UnityEngine
 {
     public class Texture : Object
     {
-        protected Texture()
-        {
-        }
-
-        public int width { get; set; }
-
-        public int height { get; set; }
     }
 }

@@ -239,20 +239,6 @@ namespace UnityEngine
             rotation = q * rotation;
         }
 
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position);
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            Vector3 direction = worldPosition - position;
-            if (direction != Vector3.zero)
-            {
-                rotation = Quaternion.LookRotation(direction);
-            }
-        }
-
         public IEnumerator GetEnumerator()
         {
             return children.ToArray().GetEnumerator();

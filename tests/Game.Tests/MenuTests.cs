@@ -379,7 +379,8 @@ public class MenuTests
         ScaleButton scale = ScaleButton.instance;
         Slider slider = scale.GetComponent<Slider>();
         Image image = scale.GetComponent<Image>();
-        GameObject obj = new GameObject("Button1", typeof(RectTransform));
+        GameObject obj = new GameObject("Button1");
+        obj.AddComponent<RectTransform>();
         obj.transform.localPosition = new Vector3(10, 20, 0);
         ButtonPosition button = obj.AddComponent<ButtonPosition>();
         Set(SettingButton.instance, "button", new[] { button });

@@ -24,17 +24,6 @@ namespace UnityEngine.SceneManagement
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
-            LoadScene(sceneName, mode);
-            return new AsyncOperation();
-        }
-
-        public static void LoadScene(string sceneName)
-        {
-            LoadScene(sceneName, LoadSceneMode.Single);
-        }
-
-        public static void LoadScene(string sceneName, LoadSceneMode mode)
-        {
             loadedScenes.Add(sceneName);
             if (mode == LoadSceneMode.Single)
             {
@@ -52,6 +41,7 @@ namespace UnityEngine.SceneManagement
             {
                 builder();
             }
+            return new AsyncOperation();
         }
 
         internal static void Clear()
