@@ -43,7 +43,7 @@ namespace Example
                 {
                     if (player.baseData != string.Empty)
                     {
-                        lines.Add("base uploaded to the server stand-in: rooms " + player.rooms + ", about " + player.about);
+                        lines.Add("base of player " + player.id + " on the server stand-in: rooms " + player.rooms + ", about " + player.about);
                     }
                 }
             }

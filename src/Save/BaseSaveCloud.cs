@@ -33,6 +33,12 @@ public static class BaseSaveCloud
 
     private static IEnumerator _SaveCloud(GameObject obj, string idPlayer, string rooms, string about, string data, UnityAction done)
     {
+        // A first launch saves before GetAllData has named the player: the upload waits for that id.
+        while (idPlayer == string.Empty)
+        {
+            yield return null;
+            idPlayer = PlayerSave.GetString("PlayerID", false);
+        }
         WWWForm form = new WWWForm();
         form.AddField("idPlayer", idPlayer);
         form.AddField("Rooms", rooms);

@@ -29,6 +29,12 @@ public static class PlayerSaveCloud
 
     private static IEnumerator _SaveCloud(GameObject obj, string idPlayer, string data)
     {
+        // A first launch saves before GetAllData has named the player: the upload waits for that id.
+        while (idPlayer == string.Empty)
+        {
+            yield return null;
+            idPlayer = PlayerSave.GetString("PlayerID", false);
+        }
         WWWForm form = new WWWForm();
         form.AddField("idPlayer", idPlayer);
         form.AddField("Data", data);

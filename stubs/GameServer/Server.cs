@@ -80,7 +80,7 @@ namespace GameServer
                     catch (Exception e)
                     {
                         answer = e.Message;
-                        status = 500;
+                        status = e is KeyNotFoundException ? 404 : 500;
                     }
                 }
                 if (answer == null)
@@ -128,7 +128,11 @@ namespace GameServer
             {
                 return string.Join("\n", state.servers);
             }
-            Player p = state.Get(F(form, "idPlayer"));
+            if (path == "/Replica/Profile/getAllData.php" && F(form, "idPlayer") == string.Empty)
+            {
+                return AllData(state.NewPlayer());
+            }
+            Player p = form.ContainsKey("idPlayer") ? state.Get(F(form, "idPlayer")) : null;
             switch (path)
             {
                 case "/Replica/Check/checkInternet.php":
@@ -154,7 +158,12 @@ namespace GameServer
                     p.about = F(form, "About");
                     return "ok";
                 case "/Replica/Base/getBase.php":
-                    return state.Get(F(form, "id")).baseData;
+                    Player owner = state.Get(F(form, "id"));
+                    if (owner.baseData == string.Empty)
+                    {
+                        throw new KeyNotFoundException("No base: " + owner.id);
+                    }
+                    return owner.baseData;
                 case "/Replica/Player/setSave.php":
                     if (!HashOk(form))
                     {
@@ -167,7 +176,7 @@ namespace GameServer
                 case "/Replica/Find/getEnemy.php":
                     return FindEnemy(p, form);
                 case "/Replica/Profile/getAllData.php":
-                    return AllData(F(form, "idPlayer") == string.Empty ? state.NewPlayer() : p);
+                    return AllData(p);
                 case "/Replica/Profile/getMore.php":
                     return More(p);
             }

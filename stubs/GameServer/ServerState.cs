@@ -59,6 +59,10 @@ namespace GameServer
 
         public Player NewPlayer()
         {
+            while (players.ContainsKey(nextPlayer.ToString()))
+            {
+                nextPlayer++;
+            }
             Player p = new Player { id = (nextPlayer++).ToString() };
             p.name = "Player" + p.id;
             players[p.id] = p;
@@ -67,10 +71,9 @@ namespace GameServer
 
         public Player Get(string id)
         {
-            if (!players.TryGetValue(id ?? string.Empty, out Player p))
+            if (!players.TryGetValue(id, out Player p))
             {
-                p = new Player { id = id ?? string.Empty, name = "Player" + id };
-                players[p.id] = p;
+                throw new KeyNotFoundException("Unknown player: " + id);
             }
             return p;
         }

@@ -211,10 +211,9 @@ public class AttackTests
         Assert.False(a.ai.seeTarget);
         player.Invisible();
         GameObject wall = new GameObject("Wall");
-        wall.layer = 10;
+        wall.layer = LayerMask.NameToLayer("Wall");
         wall.transform.position = new Vector3(5, 1, 17.5f);
         wall.AddComponent<BoxCollider>().size = new Vector3(4, 4, 0.5f);
-        Set(a.ai, "obstacleMask", (LayerMask)(1 << 10));
         PlayerLoop.Run(0.5f);
         Assert.False(a.ai.seeTarget);
 

@@ -122,6 +122,9 @@ public class MenuTests
         InventoryArray[] players = Get<InventoryArray[]>(menu, "arrayInventaryPlayer");
         GameObject container = boxes[0].transform.parent.gameObject;
 
+        menu.PlayButton();
+        Assert.True(Array.Find(AudioManager.instance.sounds, s => s.name == "Button").source.isPlaying);
+
         GameObject panel = new GameObject("Panel");
         menu.OpenPanel(panel);
         Assert.True(panel.activeSelf && !FallowCamera.move);
@@ -379,12 +382,7 @@ public class MenuTests
         ScaleButton scale = ScaleButton.instance;
         Slider slider = scale.GetComponent<Slider>();
         Image image = scale.GetComponent<Image>();
-        GameObject obj = new GameObject("Button1");
-        obj.AddComponent<RectTransform>();
-        obj.transform.localPosition = new Vector3(10, 20, 0);
-        ButtonPosition button = obj.AddComponent<ButtonPosition>();
-        Set(SettingButton.instance, "button", new[] { button });
-        PlayerLoop.Step();
+        ButtonPosition button = Get<ButtonPosition[]>(SettingButton.instance, "button")[0];
         Assert.False(image.enabled);
 
         SettingButton.instance.OpenSetting();
@@ -398,11 +396,11 @@ public class MenuTests
         SettingButton.instance.Save();
         Assert.Equal(LocalizationManager.GetWord("SetinngSave"), PanelOkText());
         PlayerSave.Load();
-        Assert.Equal(new Vector3(15, 27, 0), PlayerSave.GetPosition("ButtonPosition_Button1"));
-        Assert.Equal(1.5f, PlayerSave.GetPosition("ButtonScale_Button1").x);
+        Assert.Equal(new Vector3(15, 27, 0), PlayerSave.GetPosition("ButtonPosition_Button0"));
+        Assert.Equal(1.5f, PlayerSave.GetPosition("ButtonScale_Button0").x);
 
         SettingButton.instance.Default();
         Assert.Equal(new Vector3(10, 20, 0), button.transform.localPosition);
-        Assert.Equal(Vector3.one, PlayerSave.GetPosition("ButtonScale_Button1"));
+        Assert.Equal(Vector3.one, PlayerSave.GetPosition("ButtonScale_Button0"));
     }
 }

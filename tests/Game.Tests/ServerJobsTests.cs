@@ -47,7 +47,7 @@ public class ServerJobsTests : IDisposable
     {
         lock (State)
         {
-            Player p = State.Get(id);
+            Player p = State.players.TryGetValue(id, out Player held) ? held : State.players[id] = new Player { id = id };
             p.name = name;
             p.allianceId = allianceId;
             for (int i = 0; i < values.Length; i += 2)
@@ -142,6 +142,11 @@ public class ServerJobsTests : IDisposable
         Seed(Me, "Me", "A1", "info", "30");
         Seed("p1", "Mate", "A1", "info", "90");
         Seed("p2", "Enemy", "A2", "info", "50");
+        lock (State)
+        {
+            State.alliances["A1"].league = 4;
+            State.alliances["A1"].battles.AddRange(new[] { "1", "-1" });
+        }
         Reload();
         LeagueUI league = LeagueUI.instance;
 
@@ -150,6 +155,7 @@ public class ServerJobsTests : IDisposable
         PanelRank[] rows = Rows<PanelRank>(league);
         Assert.Equal(new[] { "AllianceA1", "AllianceA2" }, rows.Select(r => Get<Text>(r, "namePlayer").text));
         Assert.Equal(Color.green, rows[0].GetComponent<Image>().color);
+        Assert.True(Get<GameObject[]>(league, "imgAllianceLeague")[4].activeSelf);
 
         league.OpenBatlle();
         Assert.True(PlayerLoop.RunUntil(() => Get<GameObject>(league, "panel").activeSelf, 10f));
@@ -158,6 +164,8 @@ public class ServerJobsTests : IDisposable
         Assert.Equal(new[] { "Mate", "Me" }, Rows<PanelRank>(league).Select(r => Get<Text>(r, "namePlayer").text));
         Assert.Equal(25.ToString("F1") + " %", Get<Text>(league, "yourContribution").text);
         Assert.Equal("1250", Get<Text>(league, "yourAwardCrypto").text);
+        GameObject[] winLose = Get<GameObject[]>(league, "winLose");
+        Assert.Equal(new[] { "W", "L" }, winLose.Where(w => w.activeSelf).Select(w => (w.transform.Find("Win").gameObject.activeSelf ? "W" : "") + (w.transform.Find("Lose").gameObject.activeSelf ? "L" : "")));
     }
 
     [Fact]
@@ -198,6 +206,9 @@ public class ServerJobsTests : IDisposable
         Reload();
         ProfilePlayerUI ui = ProfilePlayerUI.instance;
 
+        AllianceControll.instance.OpenProfilePlayer("999");
+        Assert.True(PlayerLoop.RunUntil(() => Debug.logs.Exists(l => l.Contains("error get more profile: 404")), 10f));
+        Assert.False(Get<GameObject>(ui, "panel").activeSelf);
         OpenProfile("50");
         Assert.Equal(new[] { "Bob", "6", "40", "AllianceA2", "1", "1" }, Get<Text[]>(ui, "dataPlayer").Select(t => t.text));
         Assert.Equal(LocalizationManager.GetWord("AllianceUI_Online"), Get<Text>(ui, "statusNetwork").text);
@@ -313,7 +324,6 @@ public class ServerJobsTests : IDisposable
             State.alliances["A1"].members.Remove("900");
         }
         Reload();
-        Get<GameObject>(ProfilePlayerUI.instance, "panelSure").SetActive(false);
         rows[1].Accept();
         Assert.True(PlayerLoop.RunUntil(() => Get<GameObject>(ProfilePlayerUI.instance, "panelSure").activeSelf, 10f));
         ProfilePlayerUI.instance.Accept();

@@ -46,7 +46,8 @@ public class StartTests : IDisposable
         Assert.Equal(new[] { "ControlConsole 0 (2.00, 0.00, 2.00)", "Teleport 1 (-3.00, 0.00, -3.00)", "Turret 2 (3.00, 0.00, -2.00)", "Camera 3 (-2.00, 2.50, 3.00)" }, Placed());
         lock (Example.Scene.server.state)
         {
-            Assert.Contains(Example.Scene.server.state.players.Values, p => p.baseData != string.Empty && p.rooms == "1000000000");
+            Assert.Equal("1000000000", Example.Scene.server.state.Get(PlayerSave.GetString("PlayerID")).rooms);
+            Assert.DoesNotContain(string.Empty, Example.Scene.server.state.players.Keys);
         }
         Assert.Equal(new List<string> { "Sub0_0" }, SceneManager.loadedScenes);
         Assert.Equal(0, ControlGame.instance.baseObject.listMaxRoom[0].id);
