@@ -10,6 +10,8 @@ public class FindEnemy : MonoBehaviour
 
     public bool takeRevenge;
 
+    string scene = "0";
+
     void Awake()
     {
         instance = this;
@@ -29,9 +31,21 @@ public class FindEnemy : MonoBehaviour
     public void OpenPanelFind()
     {
         panel.SetActive(true);
+        scene = "0";
 
         if (!takeRevenge)
             GetDataPlayer();
+    }
+
+    /// <summary>
+    /// The attack button: once the chosen player's base is downloaded, the attack opens on the scene of that base.
+    /// </summary>
+    public void Attack()
+    {
+        if (ProfileBase.idEnemy != string.Empty && !ProfileBase.load)
+        {
+            MainMenu.instance.StartScene("Scene_" + scene, ControlGame.TypeGame.Game);
+        }
     }
 
     public void GetDataPlayer()
@@ -58,7 +72,10 @@ public class FindEnemy : MonoBehaviour
             string id = jd["id"].ToString();
 
             if (id != string.Empty)
+            {
+                scene = jd["scene"].ToString();
                 ProfileBase.LoadData(id);
+            }
             else
                 Debug.Log("Find enemy: no player found");
         }

@@ -21,9 +21,15 @@ public static class ProfileBase
 
     public static string idWatchBase = string.Empty;
 
+    /// <summary>
+    /// True while LoadData is downloading.
+    /// </summary>
+    public static bool load;
+
     public static void LoadData(string id)
     {
         idEnemy = id;
+        load = true;
 
         GameObject obj = new GameObject("ProfileBase");
         UnityEngine.Object.DontDestroyOnLoad(obj);
@@ -42,6 +48,7 @@ public static class ProfileBase
         if (www.error != null)
         {
             Debug.Log("There was an error getting the base: " + www.error);
+            idEnemy = string.Empty;
         }
         else
         {
@@ -52,16 +59,21 @@ public static class ProfileBase
             catch (FormatException)
             {
                 Debug.Log("The base answer is not base64: " + www.text);
+                idEnemy = string.Empty;
             }
         }
+        load = false;
         UnityEngine.Object.Destroy(obj);
     }
 
     /// <summary>
-    /// Without a chosen enemy, the next load reads the player's own saved base.
+    /// Without a chosen enemy, the next load reads the player's own saved base. The profile chosen for a
+    /// watch or a test has been used by then.
     /// </summary>
     public static void SetDefault()
     {
+        idTestBase = string.Empty;
+        idWatchBase = string.Empty;
         if (string.IsNullOrEmpty(idEnemy))
         {
             cloudData = File.Exists(BaseSaveFile.saveFile) ? File.ReadAllBytes(BaseSaveFile.saveFile) : null;

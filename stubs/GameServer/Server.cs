@@ -242,6 +242,7 @@ namespace GameServer
                 .OrderBy(o => Math.Abs(o.Number("Level") - level)).FirstOrDefault();
             JsonData jd = new JsonData();
             jd["id"] = enemy == null ? string.Empty : enemy.id;
+            jd["scene"] = enemy == null ? "0" : enemy.Value("scene");
             return jd.ToJson();
         }
 

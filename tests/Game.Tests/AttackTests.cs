@@ -7,10 +7,18 @@ using Example;
 using static Example.Scene;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using Scene = Example.Scene;
+using NetworkAsync.Profile;
 using Xunit;
 
-public class AttackTests
+public class AttackTests : System.IDisposable
 {
+    public void Dispose()
+    {
+        Scene.Stop();
+    }
+
     static readonly string folder = Path.Combine(Path.GetTempPath(), "attack-tests");
     static Door closedDoor;
 
@@ -22,17 +30,17 @@ public class AttackTests
     }
 
     /// <summary>
-    /// The example's menu scene started in the given mode, with the attacked base (console with door level 2,
-    /// teleport, two guards, room 0 open) in ProfileBase.cloudData; runs until the load has ended.
+    /// The example's menu scene, with another player's base on the server stand-in (console with door level 2,
+    /// teleport, two guards, room 0 open); runs until the player's own base has loaded.
     /// </summary>
-    static void StartAttack(ControlGame.TypeGame mode, bool drone = false, bool armed = false, bool wait = true)
+    static void LaunchMenu(bool drone = false, bool armed = false)
     {
         if (Directory.Exists(folder))
             Directory.Delete(folder, true);
         Scene.Start(folder);
         ScoreLevelCount(true);
 
-        Obj(0, "ControlConsole", new Vector3(2, 0, 2), 0, 2, 0, 0);
+        Obj(0, "ControlConsole", new Vector3(6, 0, 6), 0, 2, 0, 0);
         Obj(1, "Teleport", new Vector3(0, 0, -10));
         Obj(2, "Enemy", new Vector3(5, 0, 15), 0, 0, 0, 0);
         Obj(3, "Enemy", new Vector3(-5, 0, 15), 0, 0, 0, 0);
@@ -41,25 +49,44 @@ public class AttackTests
         BaseSave.SetInt("Room_0", 1);
         BaseSave.SetInt("BaseObjCurrentId", 3);
         BaseSave.Save();
-        ProfileBase.cloudData = File.ReadAllBytes(BaseSaveFile.saveFile);
+        lock (Scene.server.state)
+            Scene.server.state.players["E"] = new GameServer.Player { id = "E", name = "Eve", baseData = System.Convert.ToBase64String(File.ReadAllBytes(BaseSaveFile.saveFile)) };
         File.Delete(BaseSaveFile.saveFile);
         BaseSaveFile.dataPlayer = new BaseSaveFile.DataPlayer();
         BaseSaveFile.LoadData();
-        ProfileBase.idEnemy = "7";
-        PlayerSave.SetInt("LoadBaseStart", 1);
 
         InventaryControll.SetCell("InventaryPlayer_", 5, "Gun1", 1, false);
         if (drone)
             InventaryControll.SetCell("InventaryPlayer_", 4, "Drone1", 1, false);
-
-        ControlGame._typeGame = mode;
         Scene.BuildMenuScene();
+        Assert.True(PlayerLoop.RunUntil(() => ControlGame.instance.loadServer && !ControlGame.instance.waitLoadSave, 10));
+    }
+
+    /// <summary>
+    /// The attack on that base from the find panel's attack button, once the panel has found and downloaded it;
+    /// runs until the load has ended.
+    /// </summary>
+    static void StartAttack(bool drone = false, bool armed = false, bool wait = true)
+    {
+        LaunchMenu(drone, armed);
+        FindEnemy.instance.OpenPanelFind();
+        Assert.True(PlayerLoop.RunUntil(() => ProfileBase.idEnemy == "E" && !ProfileBase.load, 10));
+        FindEnemy.instance.Attack();
+        PlayerLoop.Step();
+        Assert.Equal("load Scene_0 Game", string.Join(" ", SceneManager.loadedScenes.GetRange(SceneManager.loadedScenes.Count - 2, 2)) + " " + ControlGame._typeGame);
         closedDoor = new GameObject("DoorRoom1").AddComponent<Door>();
         closedDoor.room = 1;
         Fill(closedDoor);
 
         if (wait)
             Assert.True(PlayerLoop.RunUntil(() => !ControlGame.instance.waitLoadSave, 10));
+    }
+
+    static readonly string[] placedEnemyBase = new[] { "ControlConsole (6.00, 0.00, 6.00)", "Teleport (0.00, 0.00, -10.00)", "Enemy (5.00, 0.00, 15.00)", "Enemy (-5.00, 0.00, 15.00)" };
+
+    static string[] Placed()
+    {
+        return BaseSaveControl.instance.objsBase.ConvertAll(o => o.name + " " + o.transform.position).ToArray();
     }
 
     static List<EnemyController> Enemies()
@@ -86,7 +113,7 @@ public class AttackTests
     [Fact]
     public void Attack()
     {
-        StartAttack(ControlGame.TypeGame.Game, drone: true, wait: false);
+        StartAttack(drone: true, wait: false);
         Assert.True(PlayerLoop.RunUntil(() => Object.FindObjectOfType<EnemyController>() != null, 10));
         Assert.NotNull(ControlGame.instance.surfaces[0].navMeshData);
         Assert.True(PlayerLoop.RunUntil(() => !ControlGame.instance.waitLoadSave, 1));
@@ -98,7 +125,7 @@ public class AttackTests
         Assert.Equal("drone_1(Clone)", DroneController.instance.name);
         Assert.Same(PlayerController.instance.myTransform, FallowCamera.instance.target);
         Assert.Equal(2, Enemies().Count);
-        Assert.Equal(new Vector3(5, 0, 15), Enemies()[0].transform.position);
+        Assert.Equal(placedEnemyBase, Placed());
         Assert.False(Get<GameObject>(LevelMenu.instance, "panelLose").activeSelf);
 
         Door door = ControlGame.instance.door.Find(d => d.room == 0);
@@ -116,19 +143,32 @@ public class AttackTests
     [Theory]
     [InlineData(ControlGame.TypeGame.TestBase)]
     [InlineData(ControlGame.TypeGame.WatchBase)]
-    public void TestAndWatchLoadTheBase(ControlGame.TypeGame mode)
+    public void TestAndWatchFromTheProfile(ControlGame.TypeGame mode)
     {
-        StartAttack(mode);
+        LaunchMenu();
+        ProfilePlayerUI ui = ProfilePlayerUI.instance;
+        NetworkAsync.Alliance.AllianceControll.instance.OpenProfilePlayer("E");
+        Assert.True(PlayerLoop.RunUntil(() => Get<GameObject>(ui, "panel").activeSelf, 10));
+        if (mode == ControlGame.TypeGame.TestBase)
+            ui.TestBase();
+        else
+            ui.WatchBase();
 
-        Assert.Equal(2, ControlGame.instance.enemyController.Count);
+        Assert.True(PlayerLoop.RunUntil(() => ControlGame.instance.enemyController.Count == 2 && !ControlGame.instance.waitLoadSave, 10));
+        Assert.Equal(mode, ControlGame._typeGame);
+        Assert.Equal(placedEnemyBase, Placed());
         Assert.Equal(mode == ControlGame.TypeGame.TestBase, PlayerController.instance != null);
         Assert.Equal(mode == ControlGame.TypeGame.WatchBase, ControlGame.watch.activeSelf);
+
+        MainMenu.instance.StartScene("Scene_0", ControlGame.TypeGame.Menu);
+        Assert.True(PlayerLoop.RunUntil(() => ControlGame.instance.enemyController.Count == 0 && !ControlGame.instance.waitLoadSave, 10));
+        Assert.Equal("ControlConsole (2.00, 0.00, 2.00)", Placed()[0]);
     }
 
     [Fact]
     public void Player()
     {
-        StartAttack(ControlGame.TypeGame.Game);
+        StartAttack();
         PlayerController player = PlayerController.instance;
         foreach (EnemyController guard in Enemies())
             guard.gameObject.SetActive(false);
@@ -192,7 +232,7 @@ public class AttackTests
     [Fact]
     public void Guards()
     {
-        StartAttack(ControlGame.TypeGame.Game, armed: true);
+        StartAttack(armed: true);
         PlayerController player = PlayerController.instance;
         EnemyController a = Enemies()[0], b = Enemies()[1];
         Transform p1 = new GameObject("P1").transform, p2 = new GameObject("P2").transform;
@@ -232,7 +272,7 @@ public class AttackTests
     [Fact]
     public void SoundWave()
     {
-        StartAttack(ControlGame.TypeGame.Game);
+        StartAttack();
         PlayerController player = PlayerController.instance;
         EnemyController a = Enemies()[0];
         PlayerLoop.Run(1.2f);
@@ -256,7 +296,7 @@ public class AttackTests
     [Fact]
     public void Ragdoll()
     {
-        StartAttack(ControlGame.TypeGame.Game);
+        StartAttack();
         RagdollManager ragdoll = Enemies()[0].GetComponent<RagdollManager>();
         PlayerLoop.Step();
         Rigidbody bone = ragdoll.list[0].GetComponent<Rigidbody>();
@@ -280,7 +320,7 @@ public class AttackTests
     [Fact]
     public void Spawn()
     {
-        StartAttack(ControlGame.TypeGame.Game);
+        StartAttack();
         Renderer renderer = Get<Renderer>(PlayerController.instance, "_renderer");
         Assert.False(renderer.enabled);
         PlayerLoop.Step();

@@ -233,12 +233,12 @@ public class ServerJobsTests : IDisposable
     }
 
     [Fact]
-    public void ProfileInviteRulesAndTestBase()
+    public void ProfileInviteRules()
     {
         Launch();
         Seed(Me, "Me", "A1");
         Seed("51", "Low", "", "Level", "5");
-        Seed("52", "Invited", "", "Level", "9", "scene", "3");
+        Seed("52", "Invited", "", "Level", "9");
         lock (State)
         {
             State.alliances["A1"].invited.Add("52");
@@ -256,11 +256,6 @@ public class ServerJobsTests : IDisposable
         Assert.False(Get<GameObject>(ui, "buttonInvite").activeSelf);
         Assert.True(Get<GameObject>(ui, "buttonTest").activeSelf);
 
-        ui.TestBase();
-        PlayerLoop.Run(1.5f);
-        Assert.Equal("52", ProfileBase.idTestBase);
-        Assert.Equal("Scene_3", LoadScene.nameLoad);
-        Assert.Equal(ControlGame.TypeGame.TestBase, ControlGame._typeGame);
     }
 
     static PanelInvite[] OpenInvites()
@@ -353,12 +348,23 @@ public class ServerJobsTests : IDisposable
         Assert.False(Get<Text>(row, "nameAlliance").enabled);
         Assert.True(Get<GameObject>(row, "buttonAttack").activeSelf);
 
+        row.Set("999", "Ghost", "-1", "10", "20", "0", "0");
         row.Attack();
+        Assert.True(PlayerLoop.RunUntil(() => Debug.logs.Exists(l => l.Contains("error getting the base: 404")), 10f));
+        FindEnemy.instance.Attack();
+        Assert.DoesNotContain("load", UnityEngine.SceneManagement.SceneManager.loadedScenes);
+
+        row.Set("7", "Eve", "-1", "10", "20", "0", "0");
+        row.Attack();
+        Assert.True(PlayerLoop.RunUntil(() => ProfileBase.load, 10f));
+        FindEnemy.instance.Attack();
+        Assert.DoesNotContain("load", UnityEngine.SceneManagement.SceneManager.loadedScenes);
         Assert.True(PlayerLoop.RunUntil(() => ProfileBase.cloudData != null && ProfileBase.cloudData.SequenceEqual(enemyBase), 10f));
         Assert.True(FindEnemy.instance.takeRevenge);
         Assert.True(GameControllInLevel.afterListAttack);
         Assert.True(FindEnemy.instance.Active());
-        Assert.Equal("7", ProfileBase.idEnemy);
+        FindEnemy.instance.Attack();
+        Assert.Equal("load Scene_0 Game", UnityEngine.SceneManagement.SceneManager.loadedScenes.Last() + " " + LoadScene.nameLoad + " " + ControlGame._typeGame);
     }
 
     [Fact]
