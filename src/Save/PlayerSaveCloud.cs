@@ -55,7 +55,8 @@ public static class PlayerSaveCloud
     }
 
     /// <summary>
-    /// Replaces the local player save with the server's copy and restarts through the "load" scene.
+    /// Replaces the local player save with the server's copy and restarts the scene the player is in, in the
+    /// same mode, through the "load" scene.
     /// </summary>
     public static void CloudSaveFile()
     {
@@ -86,6 +87,7 @@ public static class PlayerSaveCloud
             {
                 File.WriteAllBytes(PlayerSave.saveFile, Convert.FromBase64String(www.text.Trim()));
                 PlayerSave.Load();
+                LoadScene.nameLoad = SceneManager.GetActiveScene().name;
                 SceneManager.LoadSceneAsync("load");
             }
             catch (FormatException)

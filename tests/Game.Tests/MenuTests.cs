@@ -167,18 +167,24 @@ public class MenuTests
         Assert.True(On(menu, "quit"));
 
         string id = PlayerSave.GetString("PlayerID");
-        PlayerSave.SetInt("RestoreMark", 7, true);
+        Scene.server.state.Get(id).saveData = string.Empty;
+        menu.RestartGame();
+        Assert.True(PlayerLoop.RunUntil(() => Debug.logs.Contains("No player save on the server"), 5f));
+        Assert.DoesNotContain("load", SceneManager.loadedScenes);
+
+        PlayerSave.SetString("UtcTimeVipTime", "9999999999", true);
+        string save = Convert.ToBase64String(File.ReadAllBytes(PlayerSave.saveFile));
         PlayerSaveCloud.SaveCloud(id);
-        Assert.True(PlayerLoop.RunUntil(() => Scene.server.state.Get(id).saveData != string.Empty, 5f));
-        PlayerSave.SetInt("RestoreMark", 0, true);
+        Assert.True(PlayerLoop.RunUntil(() => Scene.server.state.Get(id).saveData == save, 5f));
+        PlayerSave.SetString("UtcTimeVipTime", string.Empty, true);
         menu.RestoreSave();
         Assert.True(On(PanelOk.instance, "buttonCancel"));
         PanelOk.instance.Ok();
-        Assert.True(PlayerLoop.RunUntil(() => SceneManager.loadedScenes.Contains("load"), 5f));
-        Assert.Equal(7, PlayerSave.GetInt("RestoreMark"));
+        Assert.True(PlayerLoop.RunUntil(() => On(Vip.instance, "iconVip") && !ControlGame.instance.waitLoadSave, 10f));
+        Assert.True(SceneManager.loadedScenes.Contains("load") && ControlGame.menu.activeSelf && ControlGame._typeGame == ControlGame.TypeGame.Menu);
 
         int loads = SceneManager.loadedScenes.Count;
-        menu.StartScene("Scene_1", ControlGame.TypeGame.Game);
+        MainMenu.instance.StartScene("Scene_1", ControlGame.TypeGame.Game);
         Assert.True(ControlGame._typeGame == ControlGame.TypeGame.Game && LoadScene.nameLoad == "Scene_1" && SceneManager.loadedScenes[loads] == "load");
         NoExceptions();
     }
