@@ -43,6 +43,22 @@ public class Inventary : MonoBehaviour
         }
         selectInventary = string.Empty;
         selectCell = -1;
+        if (arrayBox != null)
+        {
+            arrayBox.Show();
+        }
+        if (arrayPlayer != null)
+        {
+            arrayPlayer.Show();
+        }
+    }
+
+    /// <summary>
+    /// The use button: opens the install panel for the chosen item.
+    /// </summary>
+    public void Use()
+    {
+        InstallModul.instance.Open(selectInventary, InventaryControll.GetCellName(selectInventary, selectCell), selectCell);
     }
 
     public void SetActiveButUse(bool value)

@@ -1,13 +1,20 @@
 using System.Globalization;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
-/// The UI icon of an item.
+/// The UI icon of an item; in an inventory box, a tap on it chooses its cell.
 /// </summary>
-public class InventaryItem : MonoBehaviour
+public class InventaryItem : MonoBehaviour, IPointerClickHandler
 {
     public bool drone;
+
+    [HideInInspector]
+    public string nameInventary;
+
+    [HideInInspector]
+    public int cell;
 
     [SerializeField]
     private Text countText;
@@ -34,5 +41,13 @@ public class InventaryItem : MonoBehaviour
         {
             imageInstall.SetActive(InventaryControll.GetCellName(slot, 0) != string.Empty);
         }
+    }
+
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        Inventary inventary = MainMenu.instance.inventary;
+        inventary.selectInventary = nameInventary;
+        inventary.selectCell = cell;
+        inventary.SetActiveButUse(true);
     }
 }

@@ -268,12 +268,22 @@ public class MenuTests
         InstallModul.instance.Install();
     }
 
+    static InventaryItem[] Icons()
+    {
+        return Get<InventoryArray[]>(MainMenu.instance, "arrayInventary")[2].GetComponentsInChildren<InventaryItem>();
+    }
+
+    /// <summary>
+    /// The item put in cell of the base inventory, box 2 opened, a tap on the item's icon and the use button.
+    /// </summary>
     static PanelSelectInstall[] OpenInstall(string item, int cell)
     {
-        InventaryControll.SetCell("InventaryPlayer_", cell, item, 10 + cell, false);
-        InstallModul.instance.Open("InventaryPlayer_", item, cell);
-        MainMenu.instance.inventary.selectInventary = "InventaryPlayer_";
-        MainMenu.instance.inventary.selectCell = cell;
+        InventaryControll.SetCell("InventaryBase_", cell, item, 10 + cell, false);
+        MainMenu.instance.OpenInventary(2);
+        PlayerLoop.Step();
+        Array.Find(Icons(), i => i.name == item + "(Clone)").OnPointerClick(null);
+        Assert.True(On(MainMenu.instance.inventary, "butUse"));
+        MainMenu.instance.inventary.Use();
         PlayerLoop.Step();
         return Get<Transform>(InstallModul.instance, "parentCellForInstal").GetComponentsInChildren<PanelSelectInstall>();
     }
@@ -283,19 +293,21 @@ public class MenuTests
     {
         Launch();
         GameObject panel = Get<GameObject>(InstallModul.instance, "panel");
-        InventaryControll.SetCell("InventaryBase_", 2, "Item10", 1, false);
-        PlayerSave.SetString("InventaryBase_2param", "0,0,0,0,7");
+        InventaryControll.SetCell("InventaryPlayer_", 2, "Item10", 1, false);
+        PlayerSave.SetString("InventaryPlayer_2param", "0,0,0,0,7");
 
         Install(Assert.Single(OpenInstall("Item11", 0)));
         Assert.Equal("Item11 10", Cell("InventaryDrone_7_Gun_", 0) + " " + InventaryControll.GetCellValue("InventaryDrone_7_Gun_", 0));
-        Assert.True(Cell("InventaryPlayer_", 0) == string.Empty && !panel.activeSelf);
+        Assert.True(Cell("InventaryBase_", 0) == string.Empty && !panel.activeSelf);
+        PlayerLoop.Step();
+        Assert.DoesNotContain(Icons(), i => i.name == "Item11(Clone)");
 
         Install(OpenInstall("Item12", 1)[0]);
         Assert.Equal(LocalizationManager.GetWord("ItemBusy"), PanelOkText());
-        Assert.Equal("Item12 Item11", Cell("InventaryPlayer_", 1) + " " + Cell("InventaryDrone_7_Gun_", 0));
+        Assert.Equal("Item12 Item11", Cell("InventaryBase_", 1) + " " + Cell("InventaryDrone_7_Gun_", 0));
 
         Install(OpenInstall("Item20", 2)[0]);
-        Assert.Equal("Item20", Cell("InventaryDrone_7_Modul_", 0) + Cell("InventaryPlayer_", 2));
+        Assert.Equal("Item20", Cell("InventaryDrone_7_Modul_", 0) + Cell("InventaryBase_", 2));
 
         BaseSaveControl.SetObj(9, "Enemy", "Guard", new List<float> { 0, 0, 0, 0 });
         GameObject guard = BaseSaveControl.CreateObj(9);
@@ -304,9 +316,9 @@ public class MenuTests
         PlayerLoop.Step();
         PanelSelectInstall row = Assert.Single(OpenInstall("Item24", 3));
         InstallModul.instance.Install();
-        Assert.True(panel.activeSelf && Cell("InventaryPlayer_", 3) == "Item24");
+        Assert.True(panel.activeSelf && Cell("InventaryBase_", 3) == "Item24");
         Install(row);
-        Assert.Equal(string.Empty, Cell("InventaryPlayer_", 3));
+        Assert.Equal(string.Empty, Cell("InventaryBase_", 3));
         Assert.NotNull(Get<Transform>(guard.GetComponent<EnemyController>(), "handRiffle").GetComponentInChildren<MeshRenderer>());
         BaseSave.Load();
         Assert.Equal("Item24 13", BaseInventary.GetInventaryName("InventaryEnemy_9_Gun_0") + " " + BaseInventary.GetInventaryValue("InventaryEnemy_9_Gun_0"));
