@@ -7,7 +7,7 @@ public class InstallTexture : MonoBehaviour
 {
     public static InstallTexture instance;
 
-    public PlayerUI playerUI;
+    private PlayerUI playerUI;
 
     private void Awake()
     {

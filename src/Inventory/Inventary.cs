@@ -8,9 +8,9 @@ public class Inventary : MonoBehaviour
     [SerializeField]
     private GameObject butUse;
 
-    public InventoryArray arrayBox;
+    private InventoryArray arrayBox;
 
-    public InventoryArray arrayPlayer;
+    private InventoryArray arrayPlayer;
 
     public string selectInventary = string.Empty;
 

@@ -11,15 +11,15 @@ public class MoreUIControl : MonoBehaviour
     [SerializeField]
     private GameObject panel;
 
-    public ObjBase objBase;
+    private ObjBase objBase;
 
-    public CellSelectItem cellSelect;
+    private CellSelectItem cellSelect;
 
-    public string nameInventary = string.Empty;
+    private string nameInventary = string.Empty;
 
-    public int numberCell = -1;
+    private int numberCell = -1;
 
-    public string nameItem = string.Empty;
+    private string nameItem = string.Empty;
 
     private void Awake()
     {

@@ -6,9 +6,9 @@ using UnityEngine;
 /// </summary>
 public class PlayerGun : MonoBehaviour
 {
-    public Transform defaultPosition;
+    private Transform defaultPosition;
 
-    public Transform firePosition;
+    private Transform firePosition;
 
     public int value;
 

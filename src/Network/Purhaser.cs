@@ -12,14 +12,7 @@ public class Purhaser : MonoBehaviour
 
     public void _Start()
     {
-        List<string> restored = RestorePurchases();
-
-        for (int i = 0; i < restored.Count; i++)
-        {
-            PlayerSave.SetInt("Purchase_" + restored[i], 1);
-        }
-
-        Debug.Log("Restore purchases: " + restored.Count);
+        Debug.Log("Restore purchases: " + RestorePurchases().Count);
     }
 
     /// <summary>

@@ -27,7 +27,6 @@ public class Shield : MonoBehaviour
 
     void Show(bool shield)
     {
-        PlayerSave.SetInt("Shield", shield ? 1 : 0);
         iconShield.SetActive(shield);
 
         TimeSpan t = TimeSpan.FromSeconds(Math.Max(0, SecondsLeft()));

@@ -32,7 +32,6 @@ public class Vip : MonoBehaviour
 
     void Show(bool vip)
     {
-        PlayerSave.SetInt("Vip", vip ? 1 : 0);
         iconVip.SetActive(vip);
 
         TimeSpan t = TimeSpan.FromSeconds(Math.Max(0, SecondsLeft()));

@@ -17,8 +17,8 @@ namespace GameServer
     public class Server
     {
         public ServerState state = new ServerState();
-        public int port;
-        public string secretKey;
+        int port;
+        string secretKey;
         HttpListener listener;
 
         public Server(string secretKey = "")

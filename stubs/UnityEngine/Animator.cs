@@ -21,12 +21,6 @@ namespace UnityEngine
             parameters[name] = value;
         }
 
-        public float GetFloat(string name)
-        {
-            object value;
-            return parameters.TryGetValue(name, out value) ? (float)value : 0f;
-        }
-
         public void SetInteger(string name, int value)
         {
             parameters[name] = value;

@@ -21,12 +21,6 @@ namespace UnityEngine
             set { m_Center = value; }
         }
 
-        public Vector3 size
-        {
-            get { return m_Extents * 2f; }
-            set { m_Extents = value * 0.5f; }
-        }
-
         public Vector3 extents
         {
             get { return m_Extents; }
@@ -52,7 +46,7 @@ namespace UnityEngine
             return lo.x <= otherHi.x && hi.x >= otherLo.x && lo.y <= otherHi.y && hi.y >= otherLo.y && lo.z <= otherHi.z && hi.z >= otherLo.z;
         }
 
-        public Vector3 ClosestPoint(Vector3 point)
+        private Vector3 ClosestPoint(Vector3 point)
         {
             Vector3 lo = min;
             Vector3 hi = max;

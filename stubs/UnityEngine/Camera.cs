@@ -9,8 +9,8 @@ namespace UnityEngine
         private const float screenWidth = 1920f;
         private const float screenHeight = 1080f;
 
-        public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
+        private float fieldOfView = 60f;
+        private float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
 
         public static Camera main

@@ -5,9 +5,9 @@ namespace UnityEngine
     public class CapsuleCollider : Collider
     {
         public Vector3 center = Vector3.zero;
-        public float radius = 0.5f;
+        private float radius = 0.5f;
         public float height = 2f;
-        public int direction = 1;
+        private int direction = 1;
 
         internal override Bounds WorldBounds()
         {

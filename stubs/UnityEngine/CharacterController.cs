@@ -5,9 +5,9 @@ namespace UnityEngine
     public class CharacterController : Collider
     {
         public Vector3 center = Vector3.zero;
-        public float radius = 0.5f;
-        public float height = 2f;
-        public float skinWidth = 0.08f;
+        private float radius = 0.5f;
+        private float height = 2f;
+        private float skinWidth = 0.08f;
 
         private bool grounded;
 

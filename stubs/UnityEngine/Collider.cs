@@ -9,11 +9,6 @@ namespace UnityEngine
         public bool enabled = true;
         public bool isTrigger;
 
-        public Bounds bounds
-        {
-            get { return WorldBounds(); }
-        }
-
         public Rigidbody attachedRigidbody
         {
             get

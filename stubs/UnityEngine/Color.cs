@@ -5,9 +5,9 @@ namespace UnityEngine
 {
     public struct Color
     {
-        public float r;
-        public float g;
-        public float b;
+        private float r;
+        private float g;
+        private float b;
         public float a;
 
         public Color(float r, float g, float b, float a)

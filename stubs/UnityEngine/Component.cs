@@ -17,12 +17,6 @@ namespace UnityEngine
             get { return go.transform; }
         }
 
-        public string tag
-        {
-            get { return go.tag; }
-            set { go.tag = value; }
-        }
-
         public bool CompareTag(string tag)
         {
             return go.CompareTag(tag);
@@ -36,11 +30,6 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             return go.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return go.GetComponents<T>();
         }
 
         public T GetComponentInChildren<T>()

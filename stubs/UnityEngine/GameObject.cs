@@ -33,11 +33,6 @@ namespace UnityEngine
             get { return m_transform; }
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public string tag { get; set; } = "Untagged";
 
         public int layer { get; set; }

@@ -7,24 +7,9 @@ namespace UnityEngine
 {
     internal static class LifeCycle
     {
-        internal sealed class PendingInvoke
-        {
-            internal MonoBehaviour owner;
-            internal string method;
-            internal float time;
-
-            internal PendingInvoke(MonoBehaviour owner, string method, float time)
-            {
-                this.owner = owner;
-                this.method = method;
-                this.time = time;
-            }
-        }
-
         internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static List<Coroutine> coroutines = new List<Coroutine>();
         internal static List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
-        internal static List<PendingInvoke> invokes = new List<PendingInvoke>();
 
         static Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
 
@@ -241,31 +226,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void RunInvokes()
-        {
-            foreach (PendingInvoke pending in invokes.ToArray())
-            {
-                if (pending.time > Time.time)
-                {
-                    continue;
-                }
-                invokes.Remove(pending);
-                if (pending.owner.destroyed)
-                {
-                    continue;
-                }
-                MethodInfo m = FindMessage(pending.owner.GetType(), pending.method, 0);
-                if (m == null)
-                {
-                    Debug.LogError("Trying to Invoke method: " + pending.owner.GetType().Name + "." + pending.method + " couldn't be called.");
-                }
-                else
-                {
-                    Invoke(pending.owner, m, null);
-                }
-            }
-        }
-
         internal static void RunCoroutines(bool endOfFrame)
         {
             foreach (Coroutine c in coroutines.ToArray())
@@ -300,7 +260,6 @@ namespace UnityEngine
             behaviours.Clear();
             coroutines.Clear();
             destroyQueue.Clear();
-            invokes.Clear();
         }
     }
 }

@@ -25,10 +25,5 @@ namespace UnityEngine
         {
             positions[index] = position;
         }
-
-        public Vector3 GetPosition(int index)
-        {
-            return positions[index];
-        }
     }
 }

@@ -50,13 +50,6 @@ namespace UnityEngine
             floats[name] = value;
         }
 
-        public float GetFloat(string name)
-        {
-            float value;
-            floats.TryGetValue(name, out value);
-            return value;
-        }
-
         public void SetTexture(string name, Texture value)
         {
             textures[name] = value;

@@ -43,7 +43,7 @@ namespace UnityEngine
             return a + (b - a) * Clamp01(t);
         }
 
-        public static float Repeat(float t, float length)
+        private static float Repeat(float t, float length)
         {
             return Clamp(t - Floor(t / length) * length, 0f, length);
         }

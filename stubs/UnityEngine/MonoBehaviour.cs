@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.MonoBehaviour: scripts with messages, coroutines and Invoke.
+// Stand-in for Unity's UnityEngine.MonoBehaviour: scripts with messages and coroutines.
 using System.Collections;
 
 namespace UnityEngine
@@ -36,11 +36,6 @@ namespace UnityEngine
                     c.done = true;
                 }
             }
-        }
-
-        public void Invoke(string methodName, float time)
-        {
-            LifeCycle.invokes.Add(new LifeCycle.PendingInvoke(this, methodName, Time.time + time));
         }
 
     }

@@ -11,24 +11,22 @@ namespace UnityEngine
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
         public const int AllLayers = -1;
 
-        public static bool queriesHitTriggers = true;
-
         private static List<Collider[]> triggerPairs = new List<Collider[]>();
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
-            return Cast(origin, direction, out hitInfo, maxDistance, layerMask, null, queriesHitTriggers);
+            return Cast(origin, direction, out hitInfo, maxDistance, layerMask, null, true);
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
-            return Cast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask, null, queriesHitTriggers);
+            return Cast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask, null, true);
         }
 
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers)
         {
             Vector3 line = end - start;
-            return Cast(start, line, out hitInfo, line.magnitude, layerMask, null, queriesHitTriggers);
+            return Cast(start, line, out hitInfo, line.magnitude, layerMask, null, true);
         }
 
         public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask = AllLayers)
@@ -37,7 +35,7 @@ namespace UnityEngine
             List<Collider> result = new List<Collider>();
             foreach (Collider c in ActiveColliders())
             {
-                if (InMask(c, layerMask) && (queriesHitTriggers || !c.isTrigger) && box.Intersects(c.WorldBounds()))
+                if (InMask(c, layerMask) && box.Intersects(c.WorldBounds()))
                 {
                     result.Add(c);
                 }
@@ -50,7 +48,7 @@ namespace UnityEngine
             List<Collider> result = new List<Collider>();
             foreach (Collider c in ActiveColliders())
             {
-                if (InMask(c, layerMask) && (queriesHitTriggers || !c.isTrigger) && c.WorldBounds().SqrDistance(position) <= radius * radius)
+                if (InMask(c, layerMask) && c.WorldBounds().SqrDistance(position) <= radius * radius)
                 {
                     result.Add(c);
                 }

@@ -23,7 +23,6 @@ namespace UnityEngine
             }
             CallEach("Update");
             AI.NavMeshAgent.UpdateAgents();
-            LifeCycle.RunInvokes();
             LifeCycle.RunCoroutines(false);
             CallEach("LateUpdate");
             Physics.StepTriggers();

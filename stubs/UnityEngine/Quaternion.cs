@@ -9,10 +9,10 @@ namespace UnityEngine
     {
         public const float kEpsilon = 1E-06f;
 
-        public float x;
-        public float y;
-        public float z;
-        public float w;
+        private float x;
+        private float y;
+        private float z;
+        private float w;
 
         public Quaternion(float x, float y, float z, float w)
         {
@@ -30,7 +30,7 @@ namespace UnityEngine
             set { this = Euler(value); }
         }
 
-        public static Quaternion Normalize(Quaternion q)
+        private static Quaternion Normalize(Quaternion q)
         {
             float mag = (float)Math.Sqrt(Dot(q, q));
             if (mag < Mathf.Epsilon)
@@ -79,7 +79,7 @@ namespace UnityEngine
             return new Quaternion(-rotation.x / norm, -rotation.y / norm, -rotation.z / norm, rotation.w / norm);
         }
 
-        public static float Dot(Quaternion a, Quaternion b)
+        private static float Dot(Quaternion a, Quaternion b)
         {
             return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
         }
@@ -112,7 +112,7 @@ namespace UnityEngine
             return FromAxes(r, u, f);
         }
 
-        public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
+        private static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
         {
             Vector3 from = fromDirection.normalized;
             Vector3 to = toDirection.normalized;

@@ -5,11 +5,6 @@ namespace UnityEngine
     {
         private static System.Random generator = new System.Random();
 
-        public static float value
-        {
-            get { return (float)generator.NextDouble(); }
-        }
-
         public static Vector3 insideUnitSphere
         {
             get

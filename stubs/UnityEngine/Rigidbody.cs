@@ -7,7 +7,7 @@ namespace UnityEngine
         private const float fixedStep = 0.02f;
 
         public bool isKinematic;
-        public float mass = 1f;
+        private float mass = 1f;
         public float drag;
         public float angularDrag = 0.05f;
         public Vector3 velocity;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Space: the space Translate and Rotate work in.
+// Stand-in for Unity's UnityEngine.Space: the space Translate works in.
 namespace UnityEngine
 {
     public enum Space

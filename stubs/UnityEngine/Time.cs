@@ -7,8 +7,6 @@ namespace UnityEngine
 
         public static float time { get; private set; }
 
-        public static float unscaledDeltaTime { get; private set; }
-
         public static float unscaledTime { get; private set; }
 
         public static float realtimeSinceStartup { get; private set; }
@@ -20,7 +18,6 @@ namespace UnityEngine
         internal static void Advance(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
             unscaledTime += dt;
             realtimeSinceStartup += dt;
             deltaTime = dt * timeScale;
@@ -31,7 +28,6 @@ namespace UnityEngine
         {
             deltaTime = 0f;
             time = 0f;
-            unscaledDeltaTime = 0f;
             unscaledTime = 0f;
             realtimeSinceStartup = 0f;
             frameCount = 0;

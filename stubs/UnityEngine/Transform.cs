@@ -187,7 +187,7 @@ namespace UnityEngine
             return HasParent ? parentTransform.TransformPoint(local) : local;
         }
 
-        public Vector3 InverseTransformPoint(Vector3 point)
+        private Vector3 InverseTransformPoint(Vector3 point)
         {
             Vector3 p = HasParent ? parentTransform.InverseTransformPoint(point) : point;
             p = Quaternion.Inverse(m_localRotation) * (p - m_localPosition);
@@ -207,29 +207,6 @@ namespace UnityEngine
         public void Translate(Vector3 translation, Space relativeTo)
         {
             position = position + (relativeTo == Space.Self ? TransformDirection(translation) : translation);
-        }
-
-        public void Rotate(Vector3 eulers)
-        {
-            Rotate(eulers, Space.Self);
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
-        }
-
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self)
-            {
-                m_localRotation = m_localRotation * q;
-            }
-            else
-            {
-                rotation = q * rotation;
-            }
         }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)

@@ -42,11 +42,6 @@ namespace UnityEngine
             get { return m_Done ? m_Error : null; }
         }
 
-        public byte[] bytes
-        {
-            get { return m_Done && m_Bytes != null ? m_Bytes : new byte[0]; }
-        }
-
         public string text
         {
             get { return m_Done && m_Bytes != null ? Encoding.UTF8.GetString(m_Bytes) : string.Empty; }

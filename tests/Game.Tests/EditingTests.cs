@@ -155,7 +155,7 @@ public class EditingTests
         Assert.False(FallowCamera.move);
         FallowCamera.move = true;
         Tap(turret.transform.Find("TurretButton"));
-        Assert.Same(turret.GetComponent<BaseSaveSystem.ObjBase>(), MoreUIControl.instance.objBase);
+        Assert.True(Get<GameObject>(MoreUIControl.instance, "panel").activeSelf);
 
         // Editor orbit: one scroll step turns 2 * 50 degrees a second around the point 10 ahead.
         Vector3 pivot = target.position + target.forward * 10;

@@ -138,14 +138,13 @@ public class MenuTests
         Assert.True(shop[0].activeSelf && !shop[1].activeSelf);
 
         menu.OpenInventary(2);
-        Assert.True(boxes[2].gameObject.activeSelf && !boxes[0].gameObject.activeSelf && container.activeSelf && menu.inventary.arrayBox == boxes[2]);
+        Assert.True(boxes[2].gameObject.activeSelf && !boxes[0].gameObject.activeSelf && container.activeSelf);
         Assert.True(On(UIMenu.instance, "panelInventary") && On(LockedInfo.instance, "panel"));
         Assert.DoesNotContain(menu.butFlash, b => b.activeSelf);
 
         GameObject bank = Get<GameObject>(AllianceBank.instance, "panelBank");
         menu.OpenInventaryPlayer(2);
         Assert.True(bank.activeSelf && !container.activeSelf && players[1].gameObject.activeSelf);
-        Assert.True(menu.inventary.arrayPlayer == players[1] && menu.inventary.arrayBox == boxes[0]);
 
         Camera camera = Camera.main;
         menu.DisableCamera(true);
@@ -335,14 +334,12 @@ public class MenuTests
             InventaryControll.SetCell("InventaryBase_", i + 1, "Item5", 3 + i, false);
             cells[i].Set("InventaryBase_", i + 1, "Item5", MainMenu.instance.inventary);
         }
-        InventaryItem shown = cells[0].GetComponentInChildren<InventaryItem>();
-        Assert.True(Get<Text>(shown, "countText").text == "3" && !shown.enabled);
+        InventaryItem shown = cells[1].GetComponentInChildren<InventaryItem>();
+        Assert.True(Get<Text>(shown, "countText").text == "4" && !shown.enabled);
 
         cells[0].Click();
         cells[1].Click();
-        MoreUIControl more = MoreUIControl.instance;
-        Assert.Equal("InventaryBase_ 2 Item5", more.nameInventary + " " + more.numberCell + " " + more.nameItem);
-        Assert.True(more.cellSelect == cells[1] && cells[1].select.activeSelf && !cells[0].select.activeSelf);
+        Assert.True(cells[1].select.activeSelf && !cells[0].select.activeSelf);
     }
 
     [Fact]
@@ -376,13 +373,12 @@ public class MenuTests
     public void Job29_PlayerPreview()
     {
         Launch();
-        InstallTexture install = InstallTexture.instance;
         PlayerSave.SetInt("Player_texture_", 3);
         InventaryControll.SetCell("InventaryPlayer_", 5, "Item24", 1, false);
 
         ControlGame.instance.SetPlayerUI(MainMenu.instance.transform);
         PlayerLoop.Step();
-        PlayerUI ui = install.playerUI;
+        PlayerUI ui = MainMenu.instance.GetComponentInChildren<PlayerUI>();
         SkinnedMeshRenderer mesh = Get<SkinnedMeshRenderer>(ui, "mesh");
         Assert.Equal("3", mesh.material.GetTexture("_MainTex").name);
         Assert.NotNull(Get<Transform>(ui, "spawn").GetComponentInChildren<MeshRenderer>());

@@ -399,28 +399,18 @@ public class ServerJobsTests : IDisposable
     public void Timers()
     {
         Launch();
-        Timer(ServerTimer.Type.VipBuy, "60");
-        Timer(ServerTimer.Type.Shield, "30", true);
-        Assert.True(PlayerLoop.RunUntil(() => PlayerSave.GetString("UtcTimeVipTime", false) != string.Empty && PlayerSave.GetString("UtcTimeShieldTime", false) != string.Empty, 10f));
-        Assert.InRange(Saved("UtcTimeVipTime"), 3590, 3600);
-        Assert.InRange(Saved("UtcTimeShieldTime"), 1790, 1800);
-        Assert.True(Get<GameObject>(Vip.instance, "iconVip").activeSelf);
-        Assert.True(Get<GameObject>(Shield.instance, "iconShield").activeSelf);
-    }
-
-    [Fact]
-    public void TimerFollowUpsByType()
-    {
-        Launch();
         DrawningCard.openPanelFinish = false;
+        Timer(ServerTimer.Type.VipBuy, "60");
         Timer(ServerTimer.Type.Shield, "30");
         Timer(ServerTimer.Type.OpenRoom, "90.5");
         Timer(ServerTimer.Type.LearnCard, "45.5");
         Timer(ServerTimer.Type.Improve, "120.5");
         Timer(ServerTimer.Type.SlotAds, "10");
         Timer(ServerTimer.Type.EnergyAds, "20");
-        Assert.True(PlayerLoop.RunUntil(() => ServerTimer.instance.utcEnergy != 0 && PlayerSave.GetString("UtcTimeTimeImprove", false) != string.Empty, 10f));
+        Assert.True(PlayerLoop.RunUntil(() => ServerTimer.instance.utcEnergy != 0 && PlayerSave.GetString("UtcTimeTimeImprove", false) != string.Empty && PlayerSave.GetString("UtcTimeVipTime", false) != string.Empty, 10f));
         PlayerLoop.Run(0.5f);
+        Assert.InRange(Saved("UtcTimeVipTime"), 3590, 3600);
+        Assert.True(Get<GameObject>(Vip.instance, "iconVip").activeSelf);
         Assert.Equal(string.Empty, PlayerSave.GetString("UtcTimeShieldTime", false));
         Assert.False(Get<GameObject>(Shield.instance, "iconShield").activeSelf);
         Assert.Equal(new[] { false, true, false }, Get<GameObject[]>(BaseEditor.instance, "buttons").Select(b => b.activeSelf));
@@ -430,6 +420,11 @@ public class ServerJobsTests : IDisposable
         Assert.Equal("2:00", Get<Text>(Improvement.instance, "textTimer").text);
         Assert.Equal(600, ServerTimer.instance.utcGatcha);
         Assert.Equal(1200, ServerTimer.instance.utcEnergy);
+
+        Timer(ServerTimer.Type.Shield, "30", true);
+        Assert.True(PlayerLoop.RunUntil(() => PlayerSave.GetString("UtcTimeShieldTime", false) != string.Empty, 10f));
+        Assert.InRange(Saved("UtcTimeShieldTime"), 1790, 1800);
+        Assert.True(Get<GameObject>(Shield.instance, "iconShield").activeSelf);
     }
 
     [Fact]

@@ -11,7 +11,6 @@ namespace UnityEngine.AI
         public float radius = 0.5f;
         public float height = 2f;
         public bool updateRotation = true;
-        public bool isStopped;
         public Vector3 velocity;
 
         private bool m_HasPath;
@@ -102,7 +101,7 @@ namespace UnityEngine.AI
 
         private void Walk()
         {
-            if (!m_HasPath || isStopped)
+            if (!m_HasPath)
             {
                 velocity = Vector3.zero;
                 return;

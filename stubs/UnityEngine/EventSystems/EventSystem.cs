@@ -1,13 +1,7 @@
-// Stand-in for Unity's UnityEngine.EventSystems.EventSystem: the current one is the last enabled.
+// Stand-in for Unity's UnityEngine.EventSystems.EventSystem: the UI event system a pointer event belongs to.
 namespace UnityEngine.EventSystems
 {
     public class EventSystem : UIBehaviour
     {
-        public static EventSystem current { get; set; }
-
-        void OnEnable()
-        {
-            current = this;
-        }
     }
 }

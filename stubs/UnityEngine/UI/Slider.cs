@@ -5,7 +5,7 @@ namespace UnityEngine.UI
     {
         float current;
 
-        public float minValue { get; set; } = 0f;
+        private float minValue { get; set; } = 0f;
 
         public float maxValue { get; set; } = 1f;
 
