@@ -208,10 +208,14 @@ public class AttackTests : System.IDisposable
         Assert.Equal(1, InventaryControll.GetCellValue("InventaryPlayer_", 2));
         Assert.True(PlayerLoop.RunUntil(() => !player._invisible, 11));
 
+        player.SetWalk();
+        Assert.False(player.runing);
+        Assert.Same(LevelUI.instance.spriteWalk[1], LevelUI.instance.imgWalk.sprite);
         EnemyController target = Enemies()[0];
         target.gameObject.SetActive(true);
         player.transform.position = target.transform.position - target.transform.forward + Vector3.up * 0.05f;
         Assert.True(PlayerLoop.RunUntil(() => player.target == target.transform, 1));
+        Assert.True(LevelUI.instance.buttonAttack.activeSelf);
         player.Attack(0);
         Assert.False(target.enabled);
         Assert.False(target.GetComponent<RagdollManager>().list[0].GetComponent<Rigidbody>().isKinematic);
