@@ -15,6 +15,14 @@ public class Shield : MonoBehaviour
         instance = this;
     }
 
+    void Update()
+    {
+        if (iconShield.activeSelf)
+        {
+            Show(SecondsLeft() > 0);
+        }
+    }
+
     public void _Start()
     {
         Show(SecondsLeft() > 0);

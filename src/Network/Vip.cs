@@ -15,6 +15,14 @@ public class Vip : MonoBehaviour
         instance = this;
     }
 
+    void Update()
+    {
+        if (iconVip.activeSelf)
+        {
+            Show(SecondsLeft() > 0);
+        }
+    }
+
     public void _Start()
     {
         Show(SecondsLeft() > 0);

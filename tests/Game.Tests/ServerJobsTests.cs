@@ -410,7 +410,7 @@ public class ServerJobsTests : IDisposable
         Assert.True(PlayerLoop.RunUntil(() => ServerTimer.instance.utcEnergy != 0 && PlayerSave.GetString("UtcTimeTimeImprove", false) != string.Empty && PlayerSave.GetString("UtcTimeVipTime", false) != string.Empty, 10f));
         PlayerLoop.Run(0.5f);
         Assert.InRange(Saved("UtcTimeVipTime"), 3590, 3600);
-        Assert.True(Get<GameObject>(Vip.instance, "iconVip").activeSelf);
+        Assert.Matches("^(0:59:5\\d|1:00:00)$", Get<Text>(Vip.instance, "textTime").text);
         Assert.Equal(string.Empty, PlayerSave.GetString("UtcTimeShieldTime", false));
         Assert.False(Get<GameObject>(Shield.instance, "iconShield").activeSelf);
         Assert.Equal(new[] { false, true, false }, Get<GameObject[]>(BaseEditor.instance, "buttons").Select(b => b.activeSelf));
@@ -421,10 +421,14 @@ public class ServerJobsTests : IDisposable
         Assert.Equal(600, ServerTimer.instance.utcGatcha);
         Assert.Equal(1200, ServerTimer.instance.utcEnergy);
 
-        Timer(ServerTimer.Type.Shield, "30", true);
+        Timer(ServerTimer.Type.Shield, "240", true);
         Assert.True(PlayerLoop.RunUntil(() => PlayerSave.GetString("UtcTimeShieldTime", false) != string.Empty, 10f));
-        Assert.InRange(Saved("UtcTimeShieldTime"), 1790, 1800);
-        Assert.True(Get<GameObject>(Shield.instance, "iconShield").activeSelf);
+        Assert.InRange(Saved("UtcTimeShieldTime"), 14390, 14400);
+        PlayerLoop.Step();
+        Assert.Matches("^(3:59:5\\d|4:00:00)$", Get<Text>(Shield.instance, "textTime").text);
+        PlayerSave.SetString("UtcTimeShieldTime", "0", false);
+        PlayerLoop.Step();
+        Assert.False(Get<GameObject>(Shield.instance, "iconShield").activeSelf);
     }
 
     [Fact]
