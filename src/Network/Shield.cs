@@ -19,7 +19,7 @@ public class Shield : MonoBehaviour
     {
         if (iconShield.activeSelf)
         {
-            Show(SecondsLeft() > 0);
+            _Start();
         }
     }
 

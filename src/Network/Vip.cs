@@ -19,7 +19,7 @@ public class Vip : MonoBehaviour
     {
         if (iconVip.activeSelf)
         {
-            Show(SecondsLeft() > 0);
+            _Start();
         }
     }
 
