@@ -53,46 +53,48 @@ namespace GameServer
         {
             while (listener.IsListening)
             {
-                HttpListenerContext context;
                 try
                 {
-                    context = listener.GetContext();
+                    Serve(listener.GetContext());
                 }
                 catch (Exception)
                 {
-                    return;
                 }
-                string body = new StreamReader(context.Request.InputStream).ReadToEnd();
-                Dictionary<string, string> form = new Dictionary<string, string>();
-                foreach (string pair in body.Split('&', StringSplitOptions.RemoveEmptyEntries))
-                {
-                    string[] kv = pair.Split('=', 2);
-                    form[WebUtility.UrlDecode(kv[0])] = kv.Length > 1 ? WebUtility.UrlDecode(kv[1]) : string.Empty;
-                }
-                string answer;
-                int status = 200;
-                lock (state)
-                {
-                    try
-                    {
-                        answer = Answer(context.Request.Url.AbsolutePath, form);
-                    }
-                    catch (Exception e)
-                    {
-                        answer = e.Message;
-                        status = e is KeyNotFoundException ? 404 : 500;
-                    }
-                }
-                if (answer == null)
-                {
-                    answer = "Not found";
-                    status = 404;
-                }
-                byte[] bytes = Encoding.UTF8.GetBytes(answer);
-                context.Response.StatusCode = status;
-                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                context.Response.Close();
             }
+        }
+
+        void Serve(HttpListenerContext context)
+        {
+            string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+            Dictionary<string, string> form = new Dictionary<string, string>();
+            foreach (string pair in body.Split('&', StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] kv = pair.Split('=', 2);
+                form[WebUtility.UrlDecode(kv[0])] = kv.Length > 1 ? WebUtility.UrlDecode(kv[1]) : string.Empty;
+            }
+            string answer;
+            int status = 200;
+            lock (state)
+            {
+                try
+                {
+                    answer = Answer(context.Request.Url.AbsolutePath, form);
+                }
+                catch (Exception e)
+                {
+                    answer = e.Message;
+                    status = e is KeyNotFoundException ? 404 : 500;
+                }
+            }
+            if (answer == null)
+            {
+                answer = "Not found";
+                status = 404;
+            }
+            byte[] bytes = Encoding.UTF8.GetBytes(answer);
+            context.Response.StatusCode = status;
+            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            context.Response.Close();
         }
 
         static string F(Dictionary<string, string> form, string key)
