@@ -263,6 +263,8 @@ public class AI : MonoBehaviour
                                             SeeTarget(GetClosest(targets));
                                             seeTarget = true;
                                         }
+                                        else
+                                            seeTarget = false;
                                     }
                                     if (DroneController.instance != null)
                                     {
@@ -273,6 +275,8 @@ public class AI : MonoBehaviour
                                                 SeeTarget(GetClosest(targets));
                                                 seeTarget = true;
                                             }
+                                            else
+                                                seeTarget = false;
                                         }
                                     }
                                 }
@@ -294,6 +298,7 @@ public class AI : MonoBehaviour
                     // Alarmed guards react to stick speed above 0.3.
                     if (animator.StateAnimation() != EnemyAnimator.State.Smash &&
                         animator.StateAnimation() != EnemyAnimator.State.Fire &&
+                        GetClosest(targets) != null &&
                         Vector3.Distance(controller.head.position, GetClosest(targets).position) <= 3)
                     {
                         if (GetClosest(targets) == PlayerController.instance.myTransform)
@@ -958,6 +963,7 @@ public class AI : MonoBehaviour
 
         if (controller.typePatrol == 0)
         {
+            SetPositionPatrol();
             SetDestination(posPatrol);
             action = true;
         }

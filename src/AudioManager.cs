@@ -82,9 +82,9 @@ public class AudioManager : MonoBehaviour
         s.source.volume = s.volume;
         s.source.pitch = s.pitch;
 
-        // Each play gets its own object, so overlapping plays do not cut each other off. Only
-        // clip, loop and playOnAwake are copied. The object is destroyed after 5 s, which ends
-        // longer clips.
+        // Each play gets its own object, so overlapping plays do not cut each other off. Clip,
+        // loop, playOnAwake, volume and pitch are copied. The object is destroyed after 5 s, which
+        // ends longer clips.
         if (s.instance == true)
         {
             GameObject go = new GameObject(s.name);
@@ -92,6 +92,8 @@ public class AudioManager : MonoBehaviour
             audioSrc.clip = s.source.clip;
             audioSrc.loop = s.source.loop;
             audioSrc.playOnAwake = s.source.playOnAwake;
+            audioSrc.volume = s.volume;
+            audioSrc.pitch = s.pitch;
 
             if (audioSrc.outputAudioMixerGroup == null)
             {
@@ -126,17 +128,6 @@ public class AudioManager : MonoBehaviour
         s.source.volume = s.volume;
         s.source.pitch = s.pitch;
 
-        if (s.addiction != null)
-        {
-            // Stop follows the same rule and stops only while the linked source is silent.
-            if (s.addiction.isPlaying == false)
-            {
-                s.source.Stop();
-            }
-        }
-        else
-        {
-            s.source.Stop();
-        }
+        s.source.Stop();
     }
 }

@@ -301,7 +301,7 @@ public class ControlGame : MonoBehaviour
                 }
             }
         }
-        else if(typeGame == TypeGame.Game || typeGame == TypeGame.TestBase)
+        else if(_typeGame == TypeGame.Game || _typeGame == TypeGame.TestBase)
         {
             Teleport.instance.SetShield(true);
         }

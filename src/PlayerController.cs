@@ -194,15 +194,15 @@ public class PlayerController : MonoBehaviour
                 {
                     Destroy(objGun);
                 }
+                // SetGun toggles, so when gun mode is on this switches it off with the old gun
+                // before the new one is set up; SetGun does nothing during a throw.
+                if (haveGun) SetGun();
                 playerGun = null;
                 // Inventory cell 5 holds the gun; its prefab is loaded by the name "gun_" plus the
                 // converted item.
                 objGun = Instantiate(RuntimeResources.assets["player_gun"].LoadAsset<GameObject>("gun_" + PlayerGun.ConvertItemToGun(InventaryControll.GetCellName("InventaryPlayer_", 5))), defaultPosition);
                if (objGun != null)
                 {
-                    // SetGun toggles, so when gun mode is on this switches it off before the new
-                    // gun is set up; SetGun does nothing during a throw.
-                    if (haveGun) SetGun();
                     playerGun = objGun.GetComponent<PlayerGun>();
                     playerGun.Set(defaultPosition, firePosition, InventaryControll.GetCellValue("InventaryPlayer_", 5));
                 }

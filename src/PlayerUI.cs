@@ -30,6 +30,7 @@ public class PlayerUI : MonoBehaviour
     {
         if (InventaryControll.GetCellName("InventaryPlayer_", 5) != string.Empty)
         {
+            if (gun != null) Destroy(gun);
             gun = Instantiate(RuntimeResources.assets["player_gun"].LoadAsset<GameObject>("gun_" + PlayerGun.ConvertItemToGun(InventaryControll.GetCellName("InventaryPlayer_", 5))), spawn);
         }
         else
@@ -62,9 +63,11 @@ public class PlayerUI : MonoBehaviour
     public void SetTexture(Texture tex, bool gatcha = false)
     {
         this.gatcha = gatcha;
-        // Each call builds a new material copy, so the shared mat asset is never changed.
+        // Each call builds a new material copy, so the shared mat asset is never changed; the
+        // previous copy is destroyed.
         Material m = Instantiate(mat);
         m.SetTexture("_MainTex", tex);
+        Destroy(mesh.material);
         mesh.material = m;
     }
 

@@ -17,7 +17,7 @@ public class ProjectorSound : MonoBehaviour
 
     /// <summary>
     /// The wave grows toward size 5. From 4.5 on it shrinks toward 0, and it disables itself once
-    /// it reaches 0.
+    /// it is back under 0.5, where its sphere no longer reaches anyone.
     /// </summary>
     void Update()
     {
@@ -33,7 +33,7 @@ public class ProjectorSound : MonoBehaviour
             start = false;
             disable = true;
         }
-        if (sound.orthographicSize <= 0 && disable) gameObject.SetActive(false);
+        if (sound.orthographicSize <= 0.5F && disable) gameObject.SetActive(false);
         // Rotation is fixed each frame so the projector always points straight down.
         transform.rotation = Quaternion.Euler(90, 0, 0);
         SizeSphereSound(sound.orthographicSize);

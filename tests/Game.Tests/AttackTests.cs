@@ -195,7 +195,9 @@ public class AttackTests : System.IDisposable
         float fill = Get<UnityEngine.UI.Image>(LevelUI.instance, "imgFilledWalk").fillAmount;
         PlayerLoop.Run(1f);
         Assert.InRange(Get<UnityEngine.UI.Image>(LevelUI.instance, "imgFilledWalk").fillAmount - fill, 1.2f / 20, 1.4f / 20);
-        player.SetGun();
+        player.CreateGun();
+        Assert.False(player.haveGun);
+        Assert.True(player.GetComponent<Animator>().applyRootMotion);
 
         player.OpenThrow(true, 0);
         player.Throw();
@@ -274,6 +276,38 @@ public class AttackTests : System.IDisposable
     }
 
     [Fact]
+    public void GuardsLoseAnInvisiblePlayerAndKeepTheirPost()
+    {
+        StartAttack();
+        PlayerController player = PlayerController.instance;
+        EnemyController a = Enemies()[0], b = Enemies()[1];
+        b.ai.SetCommand(1, 0, 1);
+        GameObject wall = new GameObject("Wall");
+        wall.layer = LayerMask.NameToLayer("Wall");
+        wall.transform.position = new Vector3(0, 1, 17.5f);
+        wall.AddComponent<BoxCollider>().size = new Vector3(0.5f, 4, 10);
+        PlayerLoop.Run(1.2f);
+
+        player.transform.position = new Vector3(5, 0.05f, 16);
+        PlayerLoop.Run(0.2f);
+        Assert.True(a.ai.seeTarget);
+        InventaryControll.SetCell("InventaryPlayer_", 2, "Item5", 1, false);
+        player.Invisible();
+        PlayerLoop.Run(0.2f);
+        Assert.False(a.ai.seeTarget);
+
+        player.Invisible();
+        player.transform.position = new Vector3(5, 0.05f, 20);
+        Assert.True(PlayerLoop.RunUntil(() => a.ai.alarm, 3));
+        Assert.False(b.ai.seeTarget);
+        Assert.Equal(new Vector3(-5, 0.1f, 15), b.ai.agent.destination);
+
+        player.gameObject.SetActive(false);
+        PlayerLoop.Run(0.2f);
+        Assert.DoesNotContain(Debug.logs, l => l.Contains("Exception"));
+    }
+
+    [Fact]
     public void SoundWave()
     {
         StartAttack();
@@ -292,9 +326,8 @@ public class AttackTests : System.IDisposable
         Assert.True(ScoreLevelCount(false) > 0);
         PlayerLoop.Step();
         Assert.True(wave.orthographicSize < 4.5f);
+        Assert.True(PlayerLoop.RunUntil(() => !wave.gameObject.activeSelf, 2));
         Assert.True(PlayerLoop.RunUntil(() => a.ai.targetPosition == new Vector3(5, 0.1f, 15), 6));
-        PlayerLoop.Step(0.5f);
-        Assert.False(wave.gameObject.activeSelf);
     }
 
     [Fact]

@@ -87,7 +87,7 @@ public class MenuTests
             GameObject obj = new GameObject("KeptAudioManager");
             obj.SetActive(false);
             manager = obj.AddComponent<AudioManager>();
-            manager.sounds = new[] { new Sound { name = "Step", nameAddiction = "Alarm" }, new Sound { name = "Alarm" }, new Sound { name = "Shot", instance = true } };
+            manager.sounds = new[] { new Sound { name = "Step", nameAddiction = "Alarm" }, new Sound { name = "Alarm" }, new Sound { name = "Shot", instance = true, volume = 0.5f, pitch = 2 } };
             obj.SetActive(true);
         });
         AudioSource step = manager.sounds[0].source;
@@ -96,17 +96,14 @@ public class MenuTests
         Assert.True(step.isPlaying);
         AudioManager.Play("Alarm");
         AudioManager.Stop("Step");
-        Assert.True(step.isPlaying);
-        AudioManager.Stop("Alarm");
-        AudioManager.Stop("Step");
         Assert.False(step.isPlaying);
-        AudioManager.Play("Alarm");
         AudioManager.Play("Step");
         Assert.False(step.isPlaying);
 
         AudioManager.Play("Shot");
         AudioSource shot = Array.Find(Object.FindObjectsOfType<AudioSource>(), a => a.gameObject.name == "Shot");
         Assert.True(shot.isPlaying);
+        Assert.Equal("0.5 2", shot.volume + " " + shot.pitch);
 
         AudioManager.Play("Nope");
         Assert.Contains("Sound: Nope not found!", Debug.logs[Debug.logs.Count - 1]);
@@ -382,6 +379,9 @@ public class MenuTests
         SkinnedMeshRenderer mesh = Get<SkinnedMeshRenderer>(ui, "mesh");
         Assert.Equal("3", mesh.material.GetTexture("_MainTex").name);
         Assert.NotNull(Get<Transform>(ui, "spawn").GetComponentInChildren<MeshRenderer>());
+        ui.UpdateGun();
+        PlayerLoop.Step();
+        Assert.Single(Get<Transform>(ui, "spawn").GetComponentsInChildren<MeshRenderer>());
 
         ui.Install(2);
         Assert.Equal("2", mesh.material.GetTexture("_MainTex").name);
