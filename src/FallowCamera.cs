@@ -529,7 +529,7 @@ public class FallowCamera : MonoBehaviour
         {
             RaycastHit hit;
 
-            if (Physics.Raycast(myTransform.position, cam.ScreenToWorldPoint(Input.mousePosition + new Vector3(0, 0, 2000)),
+            if (Physics.Raycast(myTransform.position, cam.ScreenToWorldPoint(Input.mousePosition + new Vector3(0, 0, 2000)) - myTransform.position,
                 out hit, 2000, layerButton))
             {
                 if (hit.collider.gameObject.CompareTag("ButtonObj"))

@@ -220,7 +220,7 @@ public class ObjectImgPosition : MonoBehaviour
             // Four rays are cast: forward, back, right and left. A hit on something not named
             // "Wall" scores 200, so any wall closer than 200 wins over it. A miss keeps the
             // previous frame's point and distance.
-            if (Physics.Raycast(rayWall.position, transform.TransformDirection(rayWall.forward), out hit, 2000, layerWall))
+            if (Physics.Raycast(rayWall.position, rayWall.forward, out hit, 2000, layerWall))
             {
                 if (hit.collider.gameObject.name == "Wall")
                 {
@@ -230,7 +230,7 @@ public class ObjectImgPosition : MonoBehaviour
                 }
                 else white = 200;
             }
-            if (Physics.Raycast(rayWall.position, transform.TransformDirection(-rayWall.forward), out hit, 2000, layerWall))
+            if (Physics.Raycast(rayWall.position, -rayWall.forward, out hit, 2000, layerWall))
             {
                 if (hit.collider.gameObject.name == "Wall")
                 {
@@ -240,7 +240,7 @@ public class ObjectImgPosition : MonoBehaviour
                 }
                 else green = 200;
             }
-            if (Physics.Raycast(rayWall.position, transform.TransformDirection(rayWall.right), out hit, 2000, layerWall))
+            if (Physics.Raycast(rayWall.position, rayWall.right, out hit, 2000, layerWall))
             {
                 if (hit.collider.gameObject.name == "Wall")
                 {
@@ -250,7 +250,7 @@ public class ObjectImgPosition : MonoBehaviour
                 }
                 else blue = 200;
             }
-            if (Physics.Raycast(rayWall.position, transform.TransformDirection(-rayWall.right), out hit, 2000, layerWall))
+            if (Physics.Raycast(rayWall.position, -rayWall.right, out hit, 2000, layerWall))
             {
                 if (hit.collider.gameObject.name == "Wall")
                 {
@@ -260,12 +260,12 @@ public class ObjectImgPosition : MonoBehaviour
                 }
                 else red = 200;
             }
-            // The closest wall sets the facing. Forward resets yaw to 0, while back, right and
-            // left add 180, 90 and -90 to this object's yaw. lastGoodPos keeps rayWall's height
+            // The closest wall sets the facing. Forward keeps this object's yaw, while back, right
+            // and left add 180, 90 and -90 to it. lastGoodPos keeps rayWall's height
             // for the line, while SetPosCamera uses y 0.
             if (white < green && white < red && white < blue)
             {
-                lastGoodRot = transform.parent.rotation = Quaternion.Euler(0, 0, 0);
+                lastGoodRot = transform.parent.rotation = Quaternion.Euler(0, transform.eulerAngles.y, 0);
                 lastGoodPos = new Vector3(posWhite.x, rayWall.position.y, posWhite.z);
                 SetLine(lastGoodPos);
             }
@@ -292,7 +292,7 @@ public class ObjectImgPosition : MonoBehaviour
             // gives green, and anything else gives red.
             RaycastHit _hit;
             if (Physics.Raycast(transform.position + transform.TransformDirection(new Vector3(0, 0.3f, 0.2f)), -transform.up, out _hit,
-                LayerMask.NameToLayer("Floor")))
+                2000, 1 << LayerMask.NameToLayer("Floor")))
             {
                 SetColor(_hit.collider.gameObject.CompareTag("Floor") ? _green : _red);
             }

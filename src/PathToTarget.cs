@@ -34,9 +34,9 @@ public class PathToTarget : MonoBehaviour
             if (ControlGame.instance.controlConsole != null)
             {
                 _complite = CalculateNewPath(ControlGame.instance.controlConsole.pointPath.position, _path, _agent);
-                Destroy(ObjWay);
             }
             else _complite = false;
+            Destroy(ObjWay);
         }
         else _complite = false;
         Debug.Log("Path complite: " + _complite);
@@ -70,14 +70,18 @@ public class PathToTarget : MonoBehaviour
     }
 
     /// <summary>
-    /// Draws only while the static draw flag is set. The previous line is destroyed first, so only
-    /// the latest path stays visible.
+    /// Draws only while the static draw flag is set. The previous line and its material are
+    /// destroyed first, so only the latest path stays visible.
     /// </summary>
     void DrawLine(NavMeshPath path)
     {
         if (draw)
         {
-            if (objLine != null) Destroy(objLine);
+            if (objLine != null)
+            {
+                Destroy(objLine.GetComponent<LineRenderer>().sharedMaterial);
+                Destroy(objLine);
+            }
             objLine = new GameObject("Obj Line");
             LineRenderer lineRenderer = objLine.AddComponent<LineRenderer>();
             lineRenderer.material = new Material(Shader.Find("Sprites/Default")) { color = Color.yellow };

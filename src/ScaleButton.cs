@@ -30,7 +30,7 @@ public class ScaleButton : MonoBehaviour, IPointerUpHandler, IDragHandler {
         if (objScale != null) {
             // Scale follows the slider live during the drag; the new size is only recorded on
             // release.
-            objScale.localScale = (Vector2)new Vector2(_slider.value, _slider.value);
+            objScale.localScale = new Vector3(_slider.value, _slider.value, 1);
         }
     }
     public void SetObjScale(RectTransform _obj, float _value) {

@@ -163,7 +163,10 @@ namespace BaseSaveSystem
             // Destroy all objs on scene
             for (int i = 0; i < instance.objsBase.Count; i++)
             {
-                Destroy(instance.objsBase[i].gameObject);
+                if (instance.objsBase[i] != null)
+                {
+                    Destroy(instance.objsBase[i].gameObject);
+                }
             }
             instance.objsBase.Clear();
 
@@ -215,7 +218,10 @@ namespace BaseSaveSystem
                 // Destroy all objs on scene
                 for (int i = 0; i < instance.objsBase.Count; i++)
                 {
-                    Destroy(instance.objsBase[i].gameObject);
+                    if (instance.objsBase[i] != null)
+                    {
+                        Destroy(instance.objsBase[i].gameObject);
+                    }
                 }
                 instance.objsBase.Clear();
 

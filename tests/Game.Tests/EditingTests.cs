@@ -118,11 +118,19 @@ public class EditingTests
         Box("Wall", "Untagged", new Vector3(-8, 1, 0), new Vector3(0.2f, 3, 10)).layer = LayerMask.NameToLayer("Wall");
         Box("Wall", "Untagged", new Vector3(0, 1, 6), new Vector3(10, 3, 0.2f)).layer = LayerMask.NameToLayer("Wall");
         Box("Wall", "Untagged", new Vector3(0, 1, -7), new Vector3(10, 3, 0.2f)).layer = LayerMask.NameToLayer("Wall");
+        Box("Floor", "Floor", new Vector3(0, -0.5f, 0), new Vector3(20, 1, 20)).layer = LayerMask.NameToLayer("Floor");
+        Box("Rug", "Untagged", new Vector3(0, 0.05f, 0), new Vector3(2, 0.1f, 2));
         ObjectImgPosition ghost = Get<ObjectImgPosition>(CreateFurniture.instance, "ghost");
         ghost.transform.parent.gameObject.SetActive(true);
         PlayerLoop.Run(0.2f);
         Assert.Same(ghost, CreateFurniture.instance.ImgGhost());
         Assert.True(ghost.line.enabled);
+        ghost.Active(true);
+        PlayerLoop.Step();
+        Assert.True(ghost.saved);
+        Assert.Equal(90f, ghost.transform.parent.eulerAngles.y, 1);
+        PlayerLoop.Step();
+        Assert.Equal(90f, ghost.transform.parent.eulerAngles.y, 1);
 
         ghost.SetPosCamera();
 
@@ -156,6 +164,11 @@ public class EditingTests
         FallowCamera.move = true;
         Tap(turret.transform.Find("TurretButton"));
         Assert.True(Get<GameObject>(MoreUIControl.instance, "panel").activeSelf);
+        GameObject far = Spawn("turret", new Vector3(200, 0, 200));
+        cam.SetMoveCamera(far.transform.position);
+        PlayerLoop.Run(2f);
+        Tap(far.transform.Find("TurretButton"));
+        Assert.Same(far.GetComponent<BaseSaveSystem.ObjBase>(), Get<BaseSaveSystem.ObjBase>(MoreUIControl.instance, "objBase"));
 
         // Editor orbit: one scroll step turns 2 * 50 degrees a second around the point 10 ahead.
         Vector3 pivot = target.position + target.forward * 10;
@@ -219,6 +232,8 @@ public class EditingTests
         BaseSaveSystem.BaseSaveControl.DestroyObj(ControlGame.instance.controlConsole.gameObject);
         PlayerLoop.Step();
         Assert.False(PathToTarget.instance.CheckPath());
+        PlayerLoop.Step();
+        Assert.Empty(Object.FindObjectsOfType<NavMeshAgent>());
         Launch();
         BaseSaveSystem.BaseSaveControl.DestroyObj(ControlGame.instance.teleport.gameObject);
         PlayerLoop.Step();

@@ -406,6 +406,7 @@ public class MenuTests
         button.OnDrag(data);
         slider.value = 1.5f;
         scale.OnDrag(data);
+        Assert.Equal(new Vector3(1.5f, 1.5f, 1), button.transform.localScale);
         scale.OnPointerUp(data);
         SettingButton.instance.Save();
         Assert.Equal(LocalizationManager.GetWord("SetinngSave"), PanelOkText());

@@ -127,7 +127,15 @@ namespace BaseSaveSystem.Class
                 fs = File.Open(saveFile, FileMode.Open);
                 BinaryFormatter bf = new BinaryFormatter();
                 bf.Binder = new DataPlayerBinder();
-                dataPlayer = (DataPlayer)bf.Deserialize(fs);
+                try
+                {
+                    dataPlayer = (DataPlayer)bf.Deserialize(fs);
+                }
+                catch
+                {
+                    fs.Close();
+                    throw;
+                }
             }
             LoadData();
             if (_loadFile == true)
@@ -155,7 +163,15 @@ namespace BaseSaveSystem.Class
             Stream fs = File.Open(saveFile, FileMode.Open);
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new DataPlayerBinder();
-            dataPlayer = (DataPlayer)bf.Deserialize(fs);
+            try
+            {
+                dataPlayer = (DataPlayer)bf.Deserialize(fs);
+            }
+            catch
+            {
+                fs.Close();
+                throw;
+            }
             LoadData();
             fs.Close();
         }
