@@ -87,8 +87,10 @@ public class InstallModul : MonoBehaviour
         {
             this.CheckFroModul();
         }
-        // Clearing id here means nothing counts as selected until a row is clicked.
+        // Clearing id and nameInventary here means nothing counts as selected until a row is
+        // clicked.
         this.id = string.Empty;
+        this.nameInventary = string.Empty;
     }
 
     public void Install()
@@ -97,6 +99,11 @@ public class InstallModul : MonoBehaviour
         // "7" with "_Gun_" gives "InventaryDrone_7_Gun_". PanelSelectInstall reads the same slot.
         if (this.nameTypeInstal != "Enemy" && this.nameTypeInstal != "EnemyBig")
         {
+            // A drone install needs a clicked row as well.
+            if (this.nameInventary == string.Empty)
+            {
+                return;
+            }
             string nameInventary = "InventaryDrone_" + InventaryControll.GetCellParam(this.nameInventary, this.cellNum)[4] + this.nameTypeInstal;
             // An occupied slot is refused and the item stays in the inventory.
             if (InventaryControll.GetCellName(nameInventary, 0) != string.Empty)
@@ -126,7 +133,10 @@ public class InstallModul : MonoBehaviour
             BaseSaveControl.Save(ControlGame.instance.Rooms(), ControlGame.instance.AboutBase(), null);
             for (int i = 0; i < ControlGame.instance.enemyController.Count; i++)
             {
-                ControlGame.instance.enemyController[i].SpawnRiffle();
+                if (ControlGame.instance.enemyController[i] != null)
+                {
+                    ControlGame.instance.enemyController[i].SpawnRiffle();
+                }
             }
         }
         // Only reached after a successful install. The early returns skip the removal and the

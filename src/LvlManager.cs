@@ -84,9 +84,9 @@ public class LvlManager : MonoBehaviour
         // 0.033.
         UIMenu.instance.imgLevel.fillAmount = ((float)score - m) / nextLevel;
 
-        // LevelSetToLeague makes this happen once; it triggers only on an exact match with
-        // levelToOpenLeague.
-        if (PlayerSave.GetInt("LevelPlayer") == levelToOpenLeague && PlayerSave.GetInt("LevelSetToLeague") == 0)
+        // LevelSetToLeague makes this happen once; it triggers at levelToOpenLeague or above, so a
+        // gain past that level still registers the player.
+        if (PlayerSave.GetInt("LevelPlayer") >= levelToOpenLeague && PlayerSave.GetInt("LevelSetToLeague") == 0)
         {
             yield return new WaitForSecondsRealtime(0.2f);
             NetworkAsync.League.League.SetPlayerToLeague();

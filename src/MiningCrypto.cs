@@ -53,7 +53,8 @@ public class MiningCrypto : MonoBehaviour
     {
         this.Active(true);
         this.panelMining.SetActive(false);
-        // The panel stays hidden until the server answers. On a request error it stays hidden.
+        // The panel stays hidden until the server answers. On a request error it stays hidden and
+        // the take button comes back.
         base.StartCoroutine(this._Open("/Replica/Mining/getMining.php?"));
     }
 
@@ -72,6 +73,7 @@ public class MiningCrypto : MonoBehaviour
         if (www.error != null)
         {
             Debug.Log("There was an error get the mining crypto: " + www.error);
+            this.Active(true);
         }
         else
         {

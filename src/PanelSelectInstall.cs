@@ -118,7 +118,10 @@ public class PanelSelectInstall : MonoBehaviour
             GameObject go = InventaryControll.CreateItem(BaseInventary.GetInventaryName(nameInventary), BaseInventary.GetInventaryValue(nameInventary), this.childParent);
             go.name = BaseInventary.GetInventaryName(nameInventary);
             go.GetComponent<InventaryItem>().OnlyUpdateInfo(BaseInventary.GetInventaryValue(nameInventary).ToString());
-            go.GetComponent<Reference.CallReference>().value2 = BaseInventary.GetInventaryValue(nameInventary).ToString();
+            if (go.GetComponent<Reference.CallReference>() != null)
+            {
+                go.GetComponent<Reference.CallReference>().value2 = BaseInventary.GetInventaryValue(nameInventary).ToString();
+            }
             go.GetComponent<InventaryItem>().enabled = false;
         }
         this.nameDrone.text = BaseSaveControl.GetName(id);

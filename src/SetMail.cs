@@ -23,10 +23,17 @@ public class SetMail : MonoBehaviour
 
         WWW hs_post = new WWW(ServerData.hosts[ServerData.valueHost] + "/Replica/Chat/setComplaint.php?", form);
         yield return hs_post;
-        Debug.Log("Send mail!: " + hs_post.text);
-        Debug.Log("Theme: " + theme + ", Message: " + message);
-        if (clickEvent != null)
-            clickEvent();
+        if (hs_post.error != null)
+        {
+            Debug.Log("There was an error send mail: " + hs_post.error);
+        }
+        else
+        {
+            Debug.Log("Send mail!: " + hs_post.text);
+            Debug.Log("Theme: " + theme + ", Message: " + message);
+            if (clickEvent != null)
+                clickEvent();
+        }
 
         yield return new WaitForSeconds(0.2f);
         Destroy(gameObject);

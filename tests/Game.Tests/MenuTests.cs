@@ -302,7 +302,10 @@ public class MenuTests
         Assert.Equal(LocalizationManager.GetWord("ItemBusy"), PanelOkText());
         Assert.Equal("Item12 Item11", Cell("InventaryBase_", 1) + " " + Cell("InventaryDrone_7_Gun_", 0));
 
-        Install(OpenInstall("Item20", 2)[0]);
+        PanelSelectInstall drone = OpenInstall("Item20", 2)[0];
+        InstallModul.instance.Install();
+        Assert.True(panel.activeSelf && Cell("InventaryDrone_7_Modul_", 0) == string.Empty);
+        Install(drone);
         Assert.Equal("Item20", Cell("InventaryDrone_7_Modul_", 0) + Cell("InventaryBase_", 2));
 
         BaseSaveControl.SetObj(9, "Enemy", "Guard", new List<float> { 0, 0, 0, 0 });
@@ -346,23 +349,23 @@ public class MenuTests
         string id = PlayerSave.GetString("PlayerID");
         int crypto = EncriptValue.GetInt("Crypto");
         int gold = EncriptValue.GetInt("Gold");
-        PlayerSave.SetInt("LvlPlayerScore", 245 * 245);
+        PlayerSave.SetInt("LvlPlayerScore", 294 * 294);
         UIMenu.instance._Start();
         PlayerLoop.Run(2f);
-        Assert.True(PlayerSave.GetInt("LevelPlayer") == 5 && On(LvlManager.instance, "panel"));
-        Assert.Equal("4183 38", Get<Text>(LvlManager.instance, "crypto").text + " " + Get<Text>(LvlManager.instance, "gold").text);
-        Assert.True(EncriptValue.GetInt("Crypto") == crypto + 4183 && EncriptValue.GetInt("Gold") == gold + 38 && PlayerSave.GetInt("PanelAwardNewLevel") == 0);
-        Assert.Equal("5 0/26411", UIMenu.instance.lvlPlayerText.text + " " + UIMenu.instance.poitnLvlPlayerText.text);
+        Assert.True(PlayerSave.GetInt("LevelPlayer") == 6 && On(LvlManager.instance, "panel"));
+        Assert.Equal("4582 42", Get<Text>(LvlManager.instance, "crypto").text + " " + Get<Text>(LvlManager.instance, "gold").text);
+        Assert.True(EncriptValue.GetInt("Crypto") == crypto + 4582 && EncriptValue.GetInt("Gold") == gold + 42 && PlayerSave.GetInt("PanelAwardNewLevel") == 0);
+        Assert.Equal("6 0/31213", UIMenu.instance.lvlPlayerText.text + " " + UIMenu.instance.poitnLvlPlayerText.text);
         Assert.True(Get<GameObject>(LvlManager.instance, "buttonLeague").GetComponent<Button>().interactable);
         Assert.True(Scene.server.state.Get(id).values.Remove("InLeague"));
         Assert.Equal(LocalizationManager.GetWord("OpenLeague"), PanelOkText());
 
-        PlayerSave.SetInt("LvlPlayerScore", 245 * 245 + 100);
+        PlayerSave.SetInt("LvlPlayerScore", 294 * 294 + 100);
         UIMenu.instance._Start();
         PlayerLoop.Run(2f);
-        Assert.Equal(crypto + 4183, EncriptValue.GetInt("Crypto"));
-        Assert.Equal(100f / 26411, UIMenu.instance.imgLevel.fillAmount, 5);
-        Assert.Equal("100/26411 0", UIMenu.instance.poitnLvlPlayerText.text + " " + Scene.server.state.Get(id).Value("InLeague"));
+        Assert.Equal(crypto + 4582, EncriptValue.GetInt("Crypto"));
+        Assert.Equal(100f / 31213, UIMenu.instance.imgLevel.fillAmount, 5);
+        Assert.Equal("100/31213 0", UIMenu.instance.poitnLvlPlayerText.text + " " + Scene.server.state.Get(id).Value("InLeague"));
         NoExceptions();
     }
 

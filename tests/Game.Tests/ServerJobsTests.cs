@@ -101,6 +101,13 @@ public class ServerJobsTests : IDisposable
         Assert.Equal(100, EncriptValue.GetDouble("InfoEncripted"));
         Assert.Equal(100, PlayerSave.GetInt("Statistic_MinedInfo"));
         Assert.Equal("250", Value(Me, "crypto"));
+
+        GameObject take = Get<GameObject>(MiningCrypto.instance, "buttonTake");
+        Seed(Me, "Me", "", "crypto", "broken");
+        MiningCrypto.instance.Take();
+        Assert.True(PlayerLoop.RunUntil(() => !take.activeSelf, 10f));
+        Assert.True(PlayerLoop.RunUntil(() => take.activeSelf, 10f));
+        Assert.False(Get<GameObject>(MiningCrypto.instance, "imgLoad").activeSelf);
     }
 
     static T[] Rows<T>(LeagueUI league) where T : Component
@@ -172,12 +179,13 @@ public class ServerJobsTests : IDisposable
     public void LeagueAndBattleAwardsPaidOnce()
     {
         Launch();
-        Seed(Me, "Me", "A1", "Batlle", "1", "percent_battle", "50", "p_finish_league", "2");
+        Seed(Me, "Me", "A1", "Batlle", "1", "percent_battle", "50", "p_finish_league", "2", "league", "1");
+        PlayerSave.SetInt("TypePLNumber", 1);
         Reload();
         Assert.True(PlayerLoop.RunUntil(() => EncriptValue.GetInt("Crypto") == 2500, 5f));
         LeagueUI.instance.OkAward();
-        Assert.True(PlayerLoop.RunUntil(() => EncriptValue.GetInt("Crypto") == 4500, 5f));
-        Assert.Equal(70, EncriptValue.GetInt("Gold"));
+        Assert.True(PlayerLoop.RunUntil(() => EncriptValue.GetInt("Crypto") == 6500, 5f));
+        Assert.Equal(90, EncriptValue.GetInt("Gold"));
         Assert.True(PlayerLoop.RunUntil(() => Value(Me, "Batlle") == "0" && Value(Me, "p_finish_league") == "0", 5f));
 
         Reload();
@@ -277,8 +285,13 @@ public class ServerJobsTests : IDisposable
             State.alliances["A1"].invited.Add(Me);
             State.alliances["A2"].invited.Add(Me);
         }
+        MainMenu.instance.ChangeBase();
+        ControlGame.instance.CloseChange();
+        GameObject[] dots = Get<GameObject[]>(ProfilePlayerUI.instance, "imgUpdate");
+        Assert.True(PlayerLoop.RunUntil(() => dots[0].activeSelf, 10f));
 
         PanelInvite[] rows = OpenInvites();
+        Assert.False(dots[0].activeSelf);
         Assert.Equal(new[] { "AllianceA1", "AllianceA2" }, rows.Select(r => Get<Text>(r, "nameAlliance").text));
 
         rows[0].Accept();

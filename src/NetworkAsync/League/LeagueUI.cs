@@ -166,6 +166,7 @@ namespace NetworkAsync.League
             {
                 buttons[x].interactable = true;
             }
+            buttons[1].interactable = buttons[2].interactable = NetworkAsync.Alliance.Alliance.AllianceID != string.Empty;
 
             buttons[_x].interactable = false;
         }
@@ -375,7 +376,7 @@ namespace NetworkAsync.League
 
             int cryptos = 0, golds = 0;
 
-            int afterLeague = 0;
+            int afterLeague = _idLeague;
 
             if (_idLeague != PlayerSave.GetInt("TypePLNumber"))
             {
@@ -580,7 +581,7 @@ namespace NetworkAsync.League
             int myInfo = int.Parse(jd["my_info"].ToString());
             int enemyInfo = int.Parse(jd["enemy_info"].ToString());
 
-            infoFill.fillAmount = (float)myInfo / ((float)myInfo + (float)enemyInfo);
+            infoFill.fillAmount = myInfo + enemyInfo == 0 ? 0.5f : (float)myInfo / ((float)myInfo + (float)enemyInfo);
 
             float procent = 0;
             float infoAll = 0;

@@ -175,7 +175,7 @@ namespace NetworkAsync.Profile
 
         public void SetList(JsonData  jd, bool createPanel)
         {
-            HaveInvite(false);
+            CloseLoad();
             for (int i = 0; i < jd.Count; i++)
             {
                 if (createPanel)
@@ -199,7 +199,6 @@ namespace NetworkAsync.Profile
                         HaveInvite(true);
                 }
             }
-            CloseLoad();
         }
 
         public void CloseLoad()

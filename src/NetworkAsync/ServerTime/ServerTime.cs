@@ -66,8 +66,8 @@ namespace NetworkAsync.ServerTime
                     if (_type == ServerTimer.Type.Improve) { Improvement.instance.SetTimer((int.Parse(jdata["check"].ToString()) - (int)time) / 60); }
                     PlayerSave.Save(true);
                 }
-                Destroy(gameObject, 1);
             }
+            Destroy(gameObject, 1);
         }
     }
 }
