@@ -288,8 +288,8 @@ public class ObjectImgPosition : MonoBehaviour
                 SetLine(lastGoodPos);
             }
 
-            // Casts down from a point 0.3 up and 0.2 forward in local space. A hit tagged Floor
-            // gives green, and anything else gives red.
+            // Casts down onto the Floor layer from a point 0.3 up and 0.2 forward in local space. A
+            // hit tagged Floor gives green, and anything else gives red.
             RaycastHit _hit;
             if (Physics.Raycast(transform.position + transform.TransformDirection(new Vector3(0, 0.3f, 0.2f)), -transform.up, out _hit,
                 2000, 1 << LayerMask.NameToLayer("Floor")))
