@@ -19,12 +19,12 @@ public class CellSelectItem : MonoBehaviour
         this.nameInventary = nameInventary;
         this.numCell = numCell;
         this.nameItem = nameItem;
-        GameObject gameObject = InventaryControll.CreateItem(nameItem, base.transform);
+        GameObject item = InventaryControll.CreateItem(nameItem, base.transform);
         // Shows the cell value. It then disables the item's own components so the copy is
         // display-only.
-        gameObject.GetComponent<InventaryItem>().OnlyUpdateInfo(InventaryControll.GetCellValue(nameInventary, numCell).ToString());
-        gameObject.GetComponent<InventaryItem>().enabled = false;
-        gameObject.GetComponent<Reference.CallReference>().enabled = false;
+        item.GetComponent<InventaryItem>().OnlyUpdateInfo(InventaryControll.GetCellValue(nameInventary, numCell).ToString());
+        item.GetComponent<InventaryItem>().enabled = false;
+        item.GetComponent<Reference.CallReference>().enabled = false;
     }
 
     public void Click()

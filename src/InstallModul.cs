@@ -104,9 +104,9 @@ public class InstallModul : MonoBehaviour
             {
                 return;
             }
-            string nameInventary = "InventaryDrone_" + InventaryControll.GetCellParam(this.nameInventary, this.cellNum)[4] + this.nameTypeInstal;
+            string nameInventaryDrone = "InventaryDrone_" + InventaryControll.GetCellParam(this.nameInventary, this.cellNum)[4] + this.nameTypeInstal;
             // An occupied slot is refused and the item stays in the inventory.
-            if (InventaryControll.GetCellName(nameInventary, 0) != string.Empty)
+            if (InventaryControll.GetCellName(nameInventaryDrone, 0) != string.Empty)
             {
                 PanelOk.Open(LocalizationManager.GetWord("ItemBusy"));
                 return;
@@ -187,11 +187,9 @@ public class InstallModul : MonoBehaviour
 
     private void CreatePanel(string nameInventary, int cell)
     {
-        GameObject original = RuntimeResources.Load("UI/SelectInstall") as GameObject;
-        GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(original, this.parentCellForInstal);
-        PanelSelectInstall component = gameObject.GetComponent<PanelSelectInstall>();
-        component.Set(nameInventary, cell, this.NameToInstall(this.nameItem));
-        this.listPanels.Add(component);
+        PanelSelectInstall row = UnityEngine.Object.Instantiate<GameObject>(RuntimeResources.Load("UI/SelectInstall"), this.parentCellForInstal).GetComponent<PanelSelectInstall>();
+        row.Set(nameInventary, cell, this.NameToInstall(this.nameItem));
+        this.listPanels.Add(row);
     }
 
     private void CheckFroModul()
@@ -234,12 +232,11 @@ public class InstallModul : MonoBehaviour
         // The prefab is loaded once and reused on later calls.
         if (this.prefab == null)
         {
-            this.prefab = (Resources.Load("UI/SelectInstall") as GameObject);
+            this.prefab = Resources.Load("UI/SelectInstall") as GameObject;
         }
-        GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.prefab, this.parentCellForInstal);
-        PanelSelectInstall component = gameObject.GetComponent<PanelSelectInstall>();
-        component.SetModul(nameInventary, cell, nameDrone);
-        this.listPanels.Add(component);
+        PanelSelectInstall row = UnityEngine.Object.Instantiate<GameObject>(this.prefab, this.parentCellForInstal).GetComponent<PanelSelectInstall>();
+        row.SetModul(nameInventary, cell, nameDrone);
+        this.listPanels.Add(row);
     }
 
     private void CheckEnemy(string nameInstall)
@@ -258,11 +255,9 @@ public class InstallModul : MonoBehaviour
 
     private void CreateEnemy(string id, UIEnemy.Type _type)
     {
-        GameObject original = RuntimeResources.Load("UI/SelectInstall") as GameObject;
-        GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(original, this.parentCellForInstal);
-        PanelSelectInstall component = gameObject.GetComponent<PanelSelectInstall>();
-        component.Set(id, _type);
-        this.listPanels.Add(component);
+        PanelSelectInstall row = UnityEngine.Object.Instantiate<GameObject>(RuntimeResources.Load("UI/SelectInstall"), this.parentCellForInstal).GetComponent<PanelSelectInstall>();
+        row.Set(id, _type);
+        this.listPanels.Add(row);
     }
 
     /// <summary>
@@ -301,11 +296,10 @@ public class InstallModul : MonoBehaviour
     /// </summary>
     private string NameToInstall(string name)
     {
-        string result = string.Empty;
         if (name == "Item11" || name == "Item12" || name == "Item13" || name == "Item14")
         {
-            result = "Item10";
+            return "Item10";
         }
-        return result;
+        return string.Empty;
     }
 }

@@ -57,7 +57,7 @@ public class MenuFind : MonoBehaviour
             this.buttons[i].interactable = false;
             this.groupButtons[i].SetAlpha(0.4f);
             // An empty key gives an empty label without a localization lookup.
-            this.nameButton[i].text = ((!(this.nameKey[i] != string.Empty)) ? string.Empty : LocalizationManager.GetWord(this.nameKey[i]));
+            this.nameButton[i].text = (this.nameKey[i] != string.Empty) ? LocalizationManager.GetWord(this.nameKey[i]) : string.Empty;
         }
         if (ControlGame.instance.controlConsole != null)
         {
@@ -129,18 +129,18 @@ public class MenuFind : MonoBehaviour
     public Transform GetClosest(List<ServerEnemy> joing)
     {
         Transform result = null;
-        float num = float.PositiveInfinity;
-        float num2 = 0f;
+        float closestDistance = float.PositiveInfinity;
+        float distance = 0f;
         Vector3 position = Camera.main.transform.position;
         for (int i = 0; i < joing.Count; i++)
         {
             if (joing[i] != null)
             {
-                num2 = Vector3.Distance(joing[i].transform.position, position);
-                if (num2 < num)
+                distance = Vector3.Distance(joing[i].transform.position, position);
+                if (distance < closestDistance)
                 {
                     result = joing[i].transform;
-                    num = num2;
+                    closestDistance = distance;
                 }
             }
         }

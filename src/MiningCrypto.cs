@@ -134,18 +134,8 @@ public class MiningCrypto : MonoBehaviour
             this.mining = info;
             this.imgMining.fillAmount = crypto / ControlConsole.instance.spaceCrypto;
             this.infoMining.fillAmount = info / (ControlConsole.instance.spaceCrypto / 2f);
-            this._text.text = string.Concat(new object[]
-            {
-                crypto,
-                " / ",
-                ControlConsole.instance.spaceCrypto
-            });
-            this._textInfo.text = string.Concat(new string[]
-            {
-                info.ToString(),
-                " / ",
-                (ControlConsole.instance.spaceCrypto / 2f).ToString("F0")
-            });
+            this._text.text = crypto + " / " + ControlConsole.instance.spaceCrypto;
+            this._textInfo.text = info + " / " + (ControlConsole.instance.spaceCrypto / 2f).ToString("F0");
         }
     }
 

@@ -33,28 +33,28 @@ public class PanelSelectInstall : MonoBehaviour
     {
         this.nameInventary = nameInventary;
         this.cell = cell;
-        GameObject gameObject = InventaryControll.CreateItem(nameItem, this.parentObj);
+        GameObject item = InventaryControll.CreateItem(nameItem, this.parentObj);
         // An empty string shows no count on the icon.
-        gameObject.GetComponent<InventaryItem>().OnlyUpdateInfo(string.Empty);
-        if (gameObject.GetComponent<InventaryItem>().drone)
+        item.GetComponent<InventaryItem>().OnlyUpdateInfo(string.Empty);
+        if (item.GetComponent<InventaryItem>().drone)
         {
-            gameObject.GetComponent<InventaryItem>().ImageInstall(nameInventary, cell.ToString());
+            item.GetComponent<InventaryItem>().ImageInstall(nameInventary, cell.ToString());
         }
-        gameObject.GetComponent<InventaryItem>().enabled = false;
+        item.GetComponent<InventaryItem>().enabled = false;
         // Some items lack CallReference, so every access to it is guarded.
-        if (gameObject.GetComponent<Reference.CallReference>() != null)
+        if (item.GetComponent<Reference.CallReference>() != null)
         {
-            gameObject.GetComponent<Reference.CallReference>().enabled = false;
+            item.GetComponent<Reference.CallReference>().enabled = false;
         }
-        string nameInventary2 = "InventaryDrone_" + InventaryControll.GetCellParam(nameInventary, cell)[4] + "_Gun_";
-        if (InventaryControll.GetCellName(nameInventary2, 0) != string.Empty)
+        string nameInventaryDrone = "InventaryDrone_" + InventaryControll.GetCellParam(nameInventary, cell)[4] + "_Gun_";
+        if (InventaryControll.GetCellName(nameInventaryDrone, 0) != string.Empty)
         {
-            GameObject gameObject2 = InventaryControll.CreateItem(InventaryControll.GetCellName(nameInventary2, 0), this.childParent);
-            gameObject2.GetComponent<InventaryItem>().OnlyUpdateInfo(InventaryControll.GetCellValue(nameInventary2, 0).ToString());
-            gameObject2.GetComponent<InventaryItem>().enabled = false;
-            if (gameObject2.GetComponent<Reference.CallReference>() != null)
+            GameObject installedItem = InventaryControll.CreateItem(InventaryControll.GetCellName(nameInventaryDrone, 0), this.childParent);
+            installedItem.GetComponent<InventaryItem>().OnlyUpdateInfo(InventaryControll.GetCellValue(nameInventaryDrone, 0).ToString());
+            installedItem.GetComponent<InventaryItem>().enabled = false;
+            if (installedItem.GetComponent<Reference.CallReference>() != null)
             {
-                gameObject2.GetComponent<Reference.CallReference>().SetItem((float)InventaryControll.GetCellValue(nameInventary2, 0));
+                installedItem.GetComponent<Reference.CallReference>().SetItem(InventaryControll.GetCellValue(nameInventaryDrone, 0));
             }
         }
         // SetAsLastSibling puts the name last among its siblings, so Unity UI draws it above the
@@ -70,26 +70,26 @@ public class PanelSelectInstall : MonoBehaviour
     {
         this.nameInventary = nameInventary;
         this.cell = cell;
-        GameObject gameObject = InventaryControll.CreateItem(nameItem, this.parentObj);
-        gameObject.GetComponent<InventaryItem>().OnlyUpdateInfo(string.Empty);
-        if (gameObject.GetComponent<InventaryItem>().drone)
+        GameObject item = InventaryControll.CreateItem(nameItem, this.parentObj);
+        item.GetComponent<InventaryItem>().OnlyUpdateInfo(string.Empty);
+        if (item.GetComponent<InventaryItem>().drone)
         {
-            gameObject.GetComponent<InventaryItem>().ImageInstall(nameInventary, cell.ToString());
+            item.GetComponent<InventaryItem>().ImageInstall(nameInventary, cell.ToString());
         }
-        gameObject.GetComponent<InventaryItem>().enabled = false;
-        if (gameObject.GetComponent<Reference.CallReference>() != null)
+        item.GetComponent<InventaryItem>().enabled = false;
+        if (item.GetComponent<Reference.CallReference>() != null)
         {
-            gameObject.GetComponent<Reference.CallReference>().enabled = false;
+            item.GetComponent<Reference.CallReference>().enabled = false;
         }
-        string nameInventary2 = "InventaryDrone_" + InventaryControll.GetCellParam(nameInventary, cell)[4] + "_Modul_";
-        if (InventaryControll.GetCellName(nameInventary2, 0) != string.Empty)
+        string nameInventaryDrone = "InventaryDrone_" + InventaryControll.GetCellParam(nameInventary, cell)[4] + "_Modul_";
+        if (InventaryControll.GetCellName(nameInventaryDrone, 0) != string.Empty)
         {
-            GameObject gameObject2 = InventaryControll.CreateItem(InventaryControll.GetCellName(nameInventary2, 0), this.childParent);
-            gameObject2.GetComponent<InventaryItem>().OnlyUpdateInfo(InventaryControll.GetCellValue(nameInventary2, 0).ToString());
-            gameObject2.GetComponent<InventaryItem>().enabled = false;
-            if (gameObject2.GetComponent<Reference.CallReference>() != null)
+            GameObject installedItem = InventaryControll.CreateItem(InventaryControll.GetCellName(nameInventaryDrone, 0), this.childParent);
+            installedItem.GetComponent<InventaryItem>().OnlyUpdateInfo(InventaryControll.GetCellValue(nameInventaryDrone, 0).ToString());
+            installedItem.GetComponent<InventaryItem>().enabled = false;
+            if (installedItem.GetComponent<Reference.CallReference>() != null)
             {
-                gameObject2.GetComponent<Reference.CallReference>().SetItem((float)InventaryControll.GetCellValue(nameInventary2, 0));
+                installedItem.GetComponent<Reference.CallReference>().SetItem(InventaryControll.GetCellValue(nameInventaryDrone, 0));
             }
         }
         this.nameDrone.text = PlayerSave.GetString("NameDroneCustom" + InventaryControll.GetCellParam(nameInventary, cell)[4], false);
@@ -103,14 +103,14 @@ public class PanelSelectInstall : MonoBehaviour
     public void Set(string id, UIEnemy.Type _type)
     {
         this.id = id;
-        GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("UI/ImgEnemy"), this.parentObj) as GameObject;
+        GameObject icon = UnityEngine.Object.Instantiate(Resources.Load("UI/ImgEnemy"), this.parentObj) as GameObject;
         if (_type == UIEnemy.Type.Enemy)
         {
-            gameObject.GetComponent<Image>().sprite = RuntimeResources.IconEnemy(BaseSave.GetInt("Enemy_texture_" + id, false).ToString());
+            icon.GetComponent<Image>().sprite = RuntimeResources.IconEnemy(BaseSave.GetInt("Enemy_texture_" + id, false).ToString());
         }
         else
         {
-            gameObject.GetComponent<Image>().sprite = RuntimeResources.IconEnemyBig(BaseSave.GetInt("EnemyBig_texture_" + id, false).ToString());
+            icon.GetComponent<Image>().sprite = RuntimeResources.IconEnemyBig(BaseSave.GetInt("EnemyBig_texture_" + id, false).ToString());
         }
         string nameInventary = "InventaryEnemy_" + id + "_Gun_0";
         if (BaseInventary.GetInventaryName(nameInventary) != string.Empty)
