@@ -1154,8 +1154,8 @@ public class AI : MonoBehaviour
     Transform GetClosest(List<Transform> joing)
     {
         Transform bestTarget = null;
-        float closestDistanceSqr = Mathf.Infinity;
-        float closestDistance = 0;
+        float closestDistance = Mathf.Infinity;
+        float distance = 0;
         Vector3 currentPosition = transform.position;
         for (int i = 0; i < joing.Count; i++)
         {
@@ -1165,13 +1165,13 @@ public class AI : MonoBehaviour
                 {
                     if (joing[i] != null)
                     {
-                        closestDistance = Vector3.Distance(joing[i].transform.position, currentPosition);
+                        distance = Vector3.Distance(joing[i].transform.position, currentPosition);
                     }
 
-                    if (closestDistance < closestDistanceSqr)
+                    if (distance < closestDistance)
                     {
                         bestTarget = joing[i].transform;
-                        closestDistanceSqr = closestDistance;
+                        closestDistance = distance;
                     }
                 }
             }

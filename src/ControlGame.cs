@@ -142,7 +142,7 @@ public class ControlGame : MonoBehaviour
             }
 
             // The first base save runs once per install; the flag is set afterwards, so the save
-            // is attempted again on the next launch if the app quits before line 149.
+            // is attempted again on the next launch if the app quits before that.
             if (PlayerSave.GetInt("NewSaveBase") == 0)
             {
                 GetComponent<BaseSaveControl>().SetInstance();

@@ -145,11 +145,11 @@ public class FallowCamera : MonoBehaviour
             PlayerController.instance.listener.enabled = true;
             myTransform.position = playerTarget.position;
 
-            StartCoroutine(_S());
+            StartCoroutine(CreateCameraViews());
         }
     }
 
-    IEnumerator _S()
+    IEnumerator CreateCameraViews()
     {
         // centerCameraView and forwardCamera stay null for these first 0.1 seconds.
         yield return new WaitForSeconds(0.1f);
@@ -185,12 +185,12 @@ public class FallowCamera : MonoBehaviour
             }
             else
             {
-                Transform _tmpTransform = null;
+                Transform consoleTransform = null;
                 if (ControlConsole.instance != null)
                 {
-                    _tmpTransform = ControlConsole.instance.transform;
+                    consoleTransform = ControlConsole.instance.transform;
                 }
-                playerTarget.position = new Vector3(_tmpTransform.position.x, distance, _tmpTransform.position.z);
+                playerTarget.position = new Vector3(consoleTransform.position.x, distance, consoleTransform.position.z);
             }
             // The rotation is still identity, so this shifts 6 back along world Z and 4 along
             // world +X. With the console at (10, y, 20) and distance 10, this gives (14, 10, 14).
@@ -204,8 +204,8 @@ public class FallowCamera : MonoBehaviour
         if (ControlGame._typeGame == ControlGame.TypeGame.WatchBase)
         {
             playerTarget = new GameObject("PlayerTargetCamera").transform;
-            Transform tmpTransform = FindObjectOfType<BaseObject>().transform.Find("0");
-            playerTarget.position = new Vector3(tmpTransform.position.x, distance, tmpTransform.position.z);
+            Transform startPoint = FindObjectOfType<BaseObject>().transform.Find("0");
+            playerTarget.position = new Vector3(startPoint.position.x, distance, startPoint.position.z);
             playerTarget.position = playerTarget.position - playerTarget.forward * 6 + playerTarget.right * 4f;
             playerTarget.rotation = Quaternion.Euler(0, rotY, 0);
             myTransform.position = playerTarget.position;
@@ -508,13 +508,13 @@ public class FallowCamera : MonoBehaviour
 
             Vector3 pos = PlayerController.instance.myTransform.position;
             pos.y = 10;
-            // This local distance shadows the field. The half-width is radiusGrenade + 1: with the
+            // The half-width is radiusGrenade + 1: with the
             // player at (0, y, 0) and radius 4, x and z stay within -5 to 5.
-            float distance = PlayerController.instance.radiusGrenade + 1;
-            maxX = pos.x + distance;
-            maxXm = pos.x - distance;
-            maxZ = pos.z + distance;
-            maxZm = pos.z - distance;
+            float halfWidth = PlayerController.instance.radiusGrenade + 1;
+            maxX = pos.x + halfWidth;
+            maxXm = pos.x - halfWidth;
+            maxZ = pos.z + halfWidth;
+            maxZm = pos.z - halfWidth;
         }
     }
 
@@ -550,7 +550,7 @@ public class FallowCamera : MonoBehaviour
 
     public void UpClick()
     {
-        // openPanel is set only by a tagged hit in DownClick and cleared by any pan, so only clean
+        // openPanel is set only by a tagged hit2 in DownClick and cleared by any pan, so only clean
         // taps reach the actions below.
         if (!openPanel) return;
 
@@ -732,8 +732,8 @@ public class FallowCamera : MonoBehaviour
             // to the camera so it moves with it.
             objCollider.transform.position = posRotaCamera;
             objCollider.transform.SetParent(transform);
-            SphereCollider tmp = objCollider.AddComponent<SphereCollider>();
-            tmp.isTrigger = true;
+            SphereCollider trigger = objCollider.AddComponent<SphereCollider>();
+            trigger.isTrigger = true;
             // The Ignore Raycast layer keeps it out of default raycasts, and as a trigger it
             // pushes nothing.
             objCollider.layer = LayerMask.NameToLayer("Ignore Raycast");

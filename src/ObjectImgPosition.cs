@@ -290,11 +290,11 @@ public class ObjectImgPosition : MonoBehaviour
 
             // Casts down onto the Floor layer from a point 0.3 up and 0.2 forward in local space. A
             // hit tagged Floor gives green, and anything else gives red.
-            RaycastHit _hit;
-            if (Physics.Raycast(transform.position + transform.TransformDirection(new Vector3(0, 0.3f, 0.2f)), -transform.up, out _hit,
+            RaycastHit floorHit;
+            if (Physics.Raycast(transform.position + transform.TransformDirection(new Vector3(0, 0.3f, 0.2f)), -transform.up, out floorHit,
                 2000, 1 << LayerMask.NameToLayer("Floor")))
             {
-                SetColor(_hit.collider.gameObject.CompareTag("Floor") ? _green : _red);
+                SetColor(floorHit.collider.gameObject.CompareTag("Floor") ? _green : _red);
             }
         }
     }

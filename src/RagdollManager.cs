@@ -55,12 +55,12 @@ public class RagdollManager : MonoBehaviour
     {
 
         // Check if we have a spring joint, if not, create one.
-        if (!(bool)springJoint)
+        if (!springJoint)
         {
             GameObject go = new GameObject("Rigidbody dragger");                    // Create our game object.
-            Rigidbody body = go.AddComponent<Rigidbody>() as Rigidbody;             // Add a rigidbody component.
+            Rigidbody body = go.AddComponent<Rigidbody>();                          // Add a rigidbody component.
             body.isKinematic = true;                                                // Set kinematic to true.
-            springJoint = go.AddComponent<SpringJoint>() as SpringJoint;            // Add a spring joint component.
+            springJoint = go.AddComponent<SpringJoint>();                           // Add a spring joint component.
         }
 
         // Set the position of our spring joint.

@@ -73,9 +73,9 @@ public class EnemyController : MonoBehaviour
         }
     }
 
-    public void Find(Vector3 pos, int n)
+    public void Find(Vector3 pos, int radius)
     {
-        if (Vector3.Distance(transform.position, pos) <= n)
+        if (Vector3.Distance(transform.position, pos) <= radius)
             ai.FindSound(pos);
     }
 
