@@ -84,17 +84,17 @@ public class MainMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// num is used both as the index into shopButtons and as a ShopPanel value, so the button order
+    /// shop is used both as the index into shopButtons and as a ShopPanel value, so the button order
     /// must match the enum order.
     /// </summary>
-    public void ShopButtons(int num)
+    public void ShopButtons(int shop)
     {
         for (int i = 0; i < UIMenu.instance.shopButtons.Length; i++)
         {
             UIMenu.instance.shopButtons[i].interactable = true;
         }
-        UIMenu.instance.shopButtons[num].interactable = false;
-        UIMenu.OpenShop((UIMenu.ShopPanel)num);
+        UIMenu.instance.shopButtons[shop].interactable = false;
+        UIMenu.OpenShop((UIMenu.ShopPanel)shop);
     }
     public void OpenShopContainer()
     {

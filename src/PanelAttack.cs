@@ -29,7 +29,7 @@ public class PanelAttack : MonoBehaviour
         nameAlliance.enabled = _nameAlliance != "-1";
         // The attack button is shown only when the name is present and both _status and attack
         // equal "0".
-        buttonAttack.SetActive(_name != "-1" ? (_status == "0" ? (attack == "0" ? true : false) : false) : false);
+        buttonAttack.SetActive(_name != "-1" && _status == "0" && attack == "0");
     }
 
     public void OpenProfile()

@@ -349,16 +349,16 @@ namespace NetworkAsync.League
             scrollPanel.verticalNormalizedPosition = 1;
         }
 
-        private void NumberLeagueAlliance(int num)
+        private void NumberLeagueAlliance(int league)
         {
             for (int x = 0; x < imgAllianceLeague.Length; x++)
             {
                 imgAllianceLeague[x].SetActive(false);
             }
 
-            imgAllianceLeague[num].SetActive(true);
+            imgAllianceLeague[league].SetActive(true);
 
-            textNameLeagueAlliance.text = LocalizationManager.GetWord("LeagueAlliance_" + num);
+            textNameLeagueAlliance.text = LocalizationManager.GetWord("LeagueAlliance_" + league);
         }
 
         public void OpenLeague()
@@ -576,7 +576,7 @@ namespace NetworkAsync.League
 
             idEnemy = jd["enemy_id"].ToString();
 
-            panelBatlle.SetActive(idEnemy == "0" ? false : true);
+            panelBatlle.SetActive(idEnemy != "0");
 
             int myInfo = int.Parse(jd["my_info"].ToString());
             int enemyInfo = int.Parse(jd["enemy_info"].ToString());
@@ -630,8 +630,8 @@ namespace NetworkAsync.League
             for (int i = 0; i < jd["list_battle"].Count; i++)
             {
                 winLose[i].SetActive(true);
-                winLose[i].transform.Find("Win").gameObject.SetActive(jd["list_battle"][i].ToString() == "1" ? true : false);
-                winLose[i].transform.Find("Lose").gameObject.SetActive(jd["list_battle"][i].ToString() == "-1" ? true : false);
+                winLose[i].transform.Find("Win").gameObject.SetActive(jd["list_battle"][i].ToString() == "1");
+                winLose[i].transform.Find("Lose").gameObject.SetActive(jd["list_battle"][i].ToString() == "-1");
             }
         }
 
@@ -660,6 +660,6 @@ public class PanelPlace : MonoBehaviour
         gold.text = _gold.ToString();
 
         cupImg.SetActive(cup);
-        panelGold.SetActive(_gold == 0 ? false : true);
+        panelGold.SetActive(_gold != 0);
     }
 }

@@ -41,17 +41,17 @@ namespace NetworkAsync.Profile
             form.AddField("Data", dataToServer);
             form.AddField("Hash", Hash.Md5Sum(dataToServer + ServerData.secretKey));
 
-            WWW get_id = new WWW(ServerData.hosts[ServerData.valueHost] + "/Replica/Value/" + (add ? "add" : "set") + "Value.php?", form);
+            WWW www = new WWW(ServerData.hosts[ServerData.valueHost] + "/Replica/Value/" + (add ? "add" : "set") + "Value.php?", form);
 
-            yield return get_id;
+            yield return www;
 
-            if (get_id.error != null)
+            if (www.error != null)
             {
-                Debug.Log("There was an error getting the set value array: " + get_id.error);
+                Debug.Log("There was an error getting the set value array: " + www.error);
             }
             else
             {
-                Debug.Log((add ? "add" : "set") + " data - " + nameT + ": " + get_id.text);
+                Debug.Log((add ? "add" : "set") + " data - " + nameT + ": " + www.text);
             }
             Destroy(gameObject, 1);
         }

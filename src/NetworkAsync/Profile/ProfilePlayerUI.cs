@@ -89,7 +89,7 @@ namespace NetworkAsync.Profile
             dataPlayer[4].text = _data["place_info"].ToString();
             dataPlayer[5].text = _data["place_shadow"].ToString();
 
-            bool status = _data["status"].ToString() == "0" ? false : true;
+            bool status = _data["status"].ToString() != "0";
             if (status)
             {
                 statusNetwork.text = LocalizationManager.GetWord("AllianceUI_Online");
@@ -124,7 +124,7 @@ namespace NetworkAsync.Profile
                                    && Alliance.AllianceID != String.Empty
                                    && PlayerSave.GetString("PlayerID") != id
                                    && !checkInviteList
-                                   && !(lvl < LvlManager.instance.levelToOpenLeague + 1));
+                                   && lvl >= LvlManager.instance.levelToOpenLeague + 1);
 
             needLvl.text = LocalizationManager.GetWord("NeedLevel") + " " + (LvlManager.instance.levelToOpenLeague + 1);
             needLvl.gameObject.SetActive(Alliance.AllianceType == "invite" 

@@ -52,8 +52,8 @@ namespace NetworkAsync.ServerTime
                     if (_type != ServerTimer.Type.Shield) { PlayerSave.SetString("UtcTime" + _typeName, jdata["check"].ToString(), false); }
                     if (_type == ServerTimer.Type.VipBuy) { Vip.FinishBuyVip(); }
                     if (_type == ServerTimer.Type.VipAward) { Vip.FinishAwardVip(true); }
-                    if (_type == ServerTimer.Type.SlotAds) { ServerTimer.instance.utcGatcha = (double.Parse(_time) * 60); }
-                    if (_type == ServerTimer.Type.EnergyAds) { ServerTimer.instance.utcEnergy = (double.Parse(_time) * 60); }
+                    if (_type == ServerTimer.Type.SlotAds) { ServerTimer.instance.utcGatcha = double.Parse(_time) * 60; }
+                    if (_type == ServerTimer.Type.EnergyAds) { ServerTimer.instance.utcEnergy = double.Parse(_time) * 60; }
 
                     if (_type == ServerTimer.Type.Shield && ownShield)
                     {
