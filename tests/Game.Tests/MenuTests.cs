@@ -55,7 +55,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job4_Modes()
+    public void Modes()
     {
         Launch();
         ObjectImgPosition pos = ControlConsole.instance.GetComponentInChildren<ObjectImgPosition>();
@@ -79,7 +79,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job6_Sounds()
+    public void Sounds()
     {
         AudioManager manager = null;
         Launch(() =>
@@ -111,7 +111,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job7_MainMenu()
+    public void MainMenuButtonsAndInventory()
     {
         Launch();
         MainMenu menu = MainMenu.instance;
@@ -203,7 +203,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job8_BasePlan()
+    public void BasePlan()
     {
         Launch();
         PlanBase plan = Get<PlanBase>(BaseEditor.instance, "planBase");
@@ -235,7 +235,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job11_FindBuildings()
+    public void FindBuildings()
     {
         Launch();
         Spawn("laboratory", new Vector3(30, 0, 30));
@@ -285,7 +285,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job12_InstallGunOrModule()
+    public void InstallGunOrModule()
     {
         Launch();
         GameObject panel = Get<GameObject>(InstallModul.instance, "panel");
@@ -325,7 +325,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job13_ItemCellChoice()
+    public void ItemCellChoice()
     {
         Launch();
         CellSelectItem[] cells = MoreUIControl.instance.GetComponentsInChildren<CellSelectItem>();
@@ -343,7 +343,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job14_LevelAndAward()
+    public void LevelAndAward()
     {
         Launch();
         string id = PlayerSave.GetString("PlayerID");
@@ -370,7 +370,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job29_PlayerPreview()
+    public void PlayerPreview()
     {
         Launch();
         PlayerSave.SetInt("Player_texture_", 3);
@@ -393,7 +393,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job31_ButtonLayout()
+    public void ButtonLayout()
     {
         Launch();
         ScaleButton scale = ScaleButton.instance;

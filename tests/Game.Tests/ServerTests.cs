@@ -14,9 +14,9 @@ using Player = GameServer.Player;
 using static Example.Scene;
 using Scene = Example.Scene;
 
-public class ServerJobsTests : IDisposable
+public class ServerTests : IDisposable
 {
-    readonly string folder = Path.Combine(Path.GetTempPath(), "server-jobs-" + Guid.NewGuid().ToString("N"));
+    readonly string folder = Path.Combine(Path.GetTempPath(), "server-tests-" + Guid.NewGuid().ToString("N"));
 
     public void Dispose()
     {
