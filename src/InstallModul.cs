@@ -111,7 +111,7 @@ public class InstallModul : MonoBehaviour
                 PanelOk.Open(LocalizationManager.GetWord("ItemBusy"));
                 return;
             }
-            InventaryControll.SetCell("InventaryDrone_" + InventaryControll.GetCellParam(this.nameInventary, this.cellNum)[4] + this.nameTypeInstal, 0, this.nameItem, InventaryControll.GetCellValue(this.nameInventaryModul, this.cellNumModul), false);
+            InventaryControll.SetCell(nameInventaryDrone, 0, this.nameItem, InventaryControll.GetCellValue(this.nameInventaryModul, this.cellNumModul), false);
         }
         else
         {
